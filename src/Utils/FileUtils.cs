@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace Daldevel.Utils
+{
+    public static class FileUtils
+    {
+        /// <summary>
+        /// Deletes the files in aPath, then optionally its subfolders and aPath itself. Returns
+        /// false on the first file that fails, unless aThrowError rethrows. Files already deleted
+        /// stay deleted.
+        /// </summary>
+        public static bool DeleteDirectory(string aPath, bool aDeleteStartingDirectory, bool aRecursive, bool aDeleteSubDirectories, bool aThrowError, string[] aExcludingFiles, string[] aIncludingFiles)
+        {
+            // Nothing to delete counts as success.
+            if (!(File.Exists(aPath) || Directory.Exists(aPath)))
+            {
+                return true;
+            }
+
+            string[] lChildFileList = Directory.GetFiles(aPath);
+
+            foreach (string lFileName in lChildFileList)
+            {
+                try
+                {
+                    // Attributes are reset to Archive, which clears read-only, unless both lists
+                    // are non-empty and the name is excluded and not included.
+                    if (aExcludingFiles == null || aIncludingFiles == null || aExcludingFiles.Length == 0 || aIncludingFiles.Length == 0 || (Array.IndexOf(aExcludingFiles, Path.GetFileName(lFileName)) < 0) || (Array.IndexOf(aIncludingFiles, Path.GetFileName(lFileName)) > -1))
+                    {
+                        File.SetAttributes(lFileName, FileAttributes.Archive);
+                    }
+
+                    // This runs for every file whatever the lists say. A read-only file whose
+                    // attributes were left alone fails here and goes to the catch.
+                    File.Delete(lFileName);
+                }
+                catch (Exception)
+                {
+                    if (aThrowError)
+                    {
+                        throw;
+                    }
+                    return false;
+                }
+            }
+
+            string[] lFolderList = Directory.GetDirectories(aPath);
+
+            if (aRecursive)
+            {
+                foreach (string lFolderPath in lFolderList)
+                {
+                    if (Directory.Exists(lFolderPath))
+                    {
+                        // A child folder is removed only when aDeleteSubDirectories is set, and
+                        // deeper levels always recurse. The child's return value is ignored.
+                        DeleteDirectory(lFolderPath, aDeleteSubDirectories, true, aDeleteSubDirectories, aThrowError, aExcludingFiles, aIncludingFiles);
+                    }
+                }
+            }
+
+            if (aDeleteStartingDirectory)
+            {
+                // Directory.Delete is not recursive, so it throws if anything remains, such as
+                // subfolders kept when aRecursive is false. aThrowError does not apply here.
+                Directory.Delete(aPath);
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// True only for an existing file of at least one byte.
+        /// </summary>
+        public static bool FileIsValid(string aFileName)
+        {
+            if (!File.Exists(aFileName))
+            {
+                return false;
+            }
+
+            FileInfo lFileInfo = new FileInfo(aFileName);
+            return (lFileInfo.Length > 0);
+        }
+
+        public static bool FileIsReadOnly(string aFileName)
+        {
+            FileInfo lFileInfo = new FileInfo(aFileName);
+            return lFileInfo.IsReadOnly;
+        }
+
+        public static string GetRelativePath(string aFilePath)
+        {
+            return GetRelativePath(Directory.GetCurrentDirectory(), aFilePath);
+        }
+
+        /// <summary>
+        /// Example: root C:\a\b and file C:\a\c\d.txt give ..\c\d.txt. Root C:\a and file
+        /// C:\a\x.txt give .\x.txt.
+        /// </summary>
+        public static string GetRelativePath(string aRootPath, string aFilePath)
+        {
+            if (aRootPath == null)
+            {
+                aRootPath = "";
+            }
+
+            if (String.IsNullOrEmpty(aFilePath))
+            {
+                return aFilePath;
+            }
+
+            // Repair input
+            string sPathA = Path.GetFullPath(aRootPath).Trim(Path.DirectorySeparatorChar);
+            string[] ptrPathA = sPathA.Split(Path.DirectorySeparatorChar);
+            string sPathB = Path.GetFullPath(aFilePath).Trim(Path.DirectorySeparatorChar);
+            string[] ptrPathB = sPathB.Split(Path.DirectorySeparatorChar);
+
+            int iExactLength = 0;
+            for (int i = 0; i < Math.Min(ptrPathA.Length, ptrPathB.Length); i++)
+            {
+                // Segments are compared ignoring case, as Windows treats file names.
+                if (!ptrPathA[i].Equals(ptrPathB[i], StringComparison.InvariantCultureIgnoreCase))
+                {
+                    break;
+                }
+
+                iExactLength++;
+            }
+
+            // With no common first segment, such as different drives, the input comes back
+            // unchanged.
+            if (iExactLength == 0)
+            {
+                return aFilePath;
+            }
+
+            StringBuilder lBuf = new StringBuilder();
+
+            for (int i = iExactLength; i < ptrPathA.Length; i++)
+            {
+                if (i > iExactLength)
+                {
+                    lBuf.Append(Path.DirectorySeparatorChar);
+                }
+
+                lBuf.Append("..");
+            }
+
+            // The file lies under the root, so the result starts with ".".
+            if (lBuf.Length == 0)
+            {
+                lBuf.Append(".");
+            }
+
+            for (int i = iExactLength; i < ptrPathB.Length; i++)
+            {
+                lBuf.Append(Path.DirectorySeparatorChar);
+                lBuf.Append(ptrPathB[i]);
+            }
+
+            return lBuf.ToString();
+        }
+
+        [Obsolete("Uses Path.Combine")]
+        public static string IncludeTraillingSlash(string aPath)
+        {
+            // Null or empty input gives a lone backslash. Only a backslash counts as already
+            // present.
+            if (aPath == null || aPath.Length == 0)
+            {
+                return @"\";
+            }
+
+            if (aPath.EndsWith(@"\"))
+            {
+                return aPath;
+            }
+
+            return aPath + @"\";
+        }
+    }
+}
