@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using Daldevel.TcpSpy.Entities;
 using Daldevel.TcpSpy.Business;
 using Daldevel.TcpSpy.Manager;
 using Daldevel.TcpSpy.Helpers;
@@ -27,7 +26,7 @@ namespace Daldevel.TcpSpy.Frames
         /// </summary>
         private ProfileSession fCurrentSession;
         /// <summary>
-        /// Set when a refresh was deferred because the refresh mode is not Immediately.
+        /// Set when a refresh was deferred because the refresh mode is not Auto.
         /// timerRefresh_Tick clears it after a forced refresh.
         /// </summary>
         private bool fNeedRefresh = false;
@@ -226,7 +225,7 @@ namespace Daldevel.TcpSpy.Frames
             if (CurrentConnectionView != null && !(lConnectionView is MarkerConnectionView))
             {
                 lConnectionView.Flagged = !lConnectionView.Flagged;
-                // Not forced. Outside Immediately mode the flag change only shows on the next
+                // Not forced. Outside Auto mode the flag change only shows on the next
                 // timer refresh.
                 RefreshGrid();
             }
@@ -322,9 +321,9 @@ namespace Daldevel.TcpSpy.Frames
             this.BeginUpdate();
             try
             {
-                // Refreshes now only when forced or in Immediately mode. Otherwise it just marks
+                // Refreshes now only when forced or in Auto mode. Otherwise it just marks
                 // the refresh as pending for the timer.
-                if (aForce || Core.Options.RefreshMode == RefreshMode.Immediately)
+                if (aForce || Core.Options.RefreshMode == RefreshMode.Auto)
                 {
                     fNeedRefresh = false;
                     if (aForce)
@@ -614,14 +613,14 @@ namespace Daldevel.TcpSpy.Frames
             FreRequestInspector.SetControlStates();
             FreIEInspector.SetControlStates();
             timerRefresh.Enabled = Core.Options.RefreshMode == RefreshMode.Timer;
-            // List-change notifications are on only in the Immediately and Count modes. In other
+            // List-change notifications are on only in the Auto and Count modes. In other
             // modes the grid is updated by forced refreshes, such as the timer's. This applies
             // only when the bound list is a BindingList<ConnectionView>.
             if (bsConnectionViews.DataSource is BindingList<ConnectionView>)
             {
-                if (bsConnectionViews.RaiseListChangedEvents != (Core.Options.RefreshMode == RefreshMode.Immediately || Core.Options.RefreshMode == RefreshMode.Count))
+                if (bsConnectionViews.RaiseListChangedEvents != (Core.Options.RefreshMode == RefreshMode.Auto || Core.Options.RefreshMode == RefreshMode.Count))
                 {
-                    bsConnectionViews.RaiseListChangedEvents = (Core.Options.RefreshMode == RefreshMode.Immediately || Core.Options.RefreshMode == RefreshMode.Count);
+                    bsConnectionViews.RaiseListChangedEvents = (Core.Options.RefreshMode == RefreshMode.Auto || Core.Options.RefreshMode == RefreshMode.Count);
                 }
             }
             mnuResendRequest.Visible = Core.IsProEdition;

@@ -10,7 +10,7 @@ using System.Xml;
 
 using Daldevel.TcpSpy.Business;
 using Daldevel.TcpSpy.Manager;
-using Daldevel.TcpSpy.Manager.Core;
+using static Daldevel.TcpSpy.Manager.Core;
 
 namespace Daldevel.TcpSpy.Helpers
 {

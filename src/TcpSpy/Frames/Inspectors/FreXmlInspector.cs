@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Daldevel.TcpSpy.Business;
 using Daldevel.TcpSpy.Manager;
-using Daldevel.TcpSpy.Manager.Core;
+using static Daldevel.TcpSpy.Manager.Core;
 using Daldevel.TcpSpy.Helpers;
 
 namespace Daldevel.TcpSpy.Frames.Inspectors
