@@ -241,7 +241,8 @@ namespace Daldevel.TcpSpy.Business
         public LogType CurrentLogType
         {
             get { return fCurrentLogType; }
-            set { fCurrentLogType = value; }
+            // Also runs when the options load, so the file log follows the saved log type.
+            set { fCurrentLogType = value; Manager.ConnectionLogManager.Enabled = value == LogType.File || value == LogType.Both; }
         }
         public string DestinationIP
         {

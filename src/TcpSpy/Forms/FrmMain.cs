@@ -1913,9 +1913,9 @@ namespace Daldevel.TcpSpy.Forms
         private void mnuPause_Click(object sender, EventArgs e)
         {
             if (Manager.Core.Paused)
-                FreMessages.LogMessage("Server paused");
-            else
                 FreMessages.LogMessage("Server resumed");
+            else
+                FreMessages.LogMessage("Server paused");
 
             Manager.Core.Paused = !Manager.Core.Paused;
 
@@ -2133,7 +2133,6 @@ namespace Daldevel.TcpSpy.Forms
             if (String.IsNullOrEmpty(aProfileSession.FileName))
                 return SaveSessionAs(aProfileSession);
 
-            SerializationUtils.SaveObjectToFile("c:\\maudit.xml", CurrentSession.ConnectionViews[0].Requests);
             SerializationUtils.SaveObjectToFile(aProfileSession.FileName, aProfileSession);
 
             return true;

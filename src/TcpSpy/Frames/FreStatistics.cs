@@ -515,15 +515,15 @@ namespace Daldevel.TcpSpy.Frames
 
 				if (tcStats.SelectedTab == tpWebContentInfos)
 				{
-					grid = dvWebContentInfos;
+					grid = dvWebContentInfoDetails;
 				}
 				else if (tcStats.SelectedTab == tpWebUrlInfos)
 				{
-					grid = dvWebUrlInfos;
+					grid = dvWebUrlInfoDetails;
 				}
 				else if (tcStats.SelectedTab == tpWebMethodInfos)
 				{
-					grid = dvWebMethodInfos;
+					grid = dvWebMethodInfoDetails;
 				}
 				else
 				{

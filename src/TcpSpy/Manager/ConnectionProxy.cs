@@ -116,7 +116,7 @@ namespace Daldevel.TcpSpy.Manager
                 }
                 else
                 {
-                    return;
+                    ConnectionManager.CloseConnection(lConnectionDetails);
                 }
                 // Posts the next accept so the listener keeps taking clients, passing the
                 // listening socket on as state again.
