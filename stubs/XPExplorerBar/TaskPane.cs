@@ -111,6 +111,8 @@ namespace XPExplorerBar
             FlatAppearance.BorderSize = 0;
             ForeColor = Color.FromArgb(33, 93, 198);
             Cursor = Cursors.Hand;
+            ImageAlign = ContentAlignment.MiddleLeft;
+            TextImageRelation = TextImageRelation.ImageBeforeText;
         }
     }
 }

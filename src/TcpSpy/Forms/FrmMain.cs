@@ -1856,7 +1856,8 @@ namespace Daldevel.TcpSpy.Forms
             if (Manager.Core.ServerState != ServerState.Stopped)
                 butStop.PerformClick();
 
-            Application.Exit();
+            // Close, not Application.Exit: under Mono Exit skips FormClosed, where the options are saved.
+            Close();
         }
 
         private void mnuExplorerBar_Click(object sender, EventArgs e)
