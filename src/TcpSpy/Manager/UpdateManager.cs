@@ -5,7 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -24,12 +23,11 @@ namespace Daldevel.TcpSpy.Manager
         #region Fields
         private const int TIMEOUT = 5000;
         private static string fUpdateUrl;
+        // The new exe's standard input: open until this program has exited.
+        private static Process fUpdateProcess;
         #endregion
 
         #region Private Methods
-        [DllImport("libc")]
-        private static extern int getppid();
-
         private static string ProgramDirectory
         {
             get { return Path.GetDirectoryName(Application.ExecutablePath); }
@@ -45,11 +43,6 @@ namespace Daldevel.TcpSpy.Manager
             get { return Path.Combine(UpdateDirectory, Consts.UPDATE_LOCAL_FILE_NAME); }
         }
 
-        private static bool IsMono
-        {
-            get { return Type.GetType("Mono.Runtime") != null; }
-        }
-
         private static WebResponse GetResponse(string aUrl)
         {
             WebRequest lRequest = WebRequest.Create(aUrl);
@@ -58,16 +51,16 @@ namespace Daldevel.TcpSpy.Manager
         }
 
         /// <summary>
-        /// Under Mono an exe is run by the current runtime, with the exe as its first argument.
+        /// Mono runs a managed exe started this way itself. Its standard input is a pipe from this
+        /// program, which closes when this program exits.
         /// </summary>
-        private static void StartProgram(string aExeFileName, string aArguments)
+        private static Process StartProgram(string aExeFileName, string aArguments)
         {
-            ProcessStartInfo lStartInfo = IsMono
-                ? new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + aExeFileName + "\" " + aArguments)
-                : new ProcessStartInfo(aExeFileName, aArguments);
+            ProcessStartInfo lStartInfo = new ProcessStartInfo(aExeFileName, aArguments);
             lStartInfo.UseShellExecute = false;
+            lStartInfo.RedirectStandardInput = true;
             lStartInfo.WorkingDirectory = Path.GetDirectoryName(aExeFileName);
-            Process.Start(lStartInfo);
+            return Process.Start(lStartInfo);
         }
 
         /// <summary>
@@ -82,17 +75,10 @@ namespace Daldevel.TcpSpy.Manager
                     aAction();
                     return;
                 }
-                catch (IOException)
+                catch (Exception e) when (i < aAttempts && (e is IOException || e is UnauthorizedAccessException))
                 {
-                    if (i >= aAttempts)
-                        throw;
+                    Thread.Sleep(200);
                 }
-                catch (UnauthorizedAccessException)
-                {
-                    if (i >= aAttempts)
-                        throw;
-                }
-                Thread.Sleep(200);
             }
         }
         #endregion
@@ -156,24 +142,18 @@ namespace Daldevel.TcpSpy.Manager
 
         public static void StartUpdate()
         {
-            StartProgram(Path.Combine(UpdateDirectory, Path.GetFileName(Application.ExecutablePath)), "\"" + ProgramDirectory + "\"");
+            fUpdateProcess = StartProgram(Path.Combine(UpdateDirectory, Path.GetFileName(Application.ExecutablePath)), "\"" + ProgramDirectory + "\"");
             Application.Exit();
         }
 
         /// <summary>
         /// Runs from the Update folder. Under Mono files are not locked, so it first waits until the
-        /// old program (its parent process) has exited; a zombie's command line reads empty.
+        /// old program has exited: then its standard input ends.
         /// </summary>
         public static void CompleteUpdate(string aTargetDirectory)
         {
             string lExeName = Path.GetFileName(Application.ExecutablePath);
-
-            if (IsMono && Environment.OSVersion.Platform == PlatformID.Unix)
-            {
-                string lParentCommandLine = "/proc/" + getppid() + "/cmdline";
-                while (File.Exists(lParentCommandLine) && File.ReadAllText(lParentCommandLine).Contains(lExeName))
-                    Thread.Sleep(200);
-            }
+            Console.OpenStandardInput().ReadByte();
 
             foreach (string lFile in Directory.GetFiles(ProgramDirectory, "*", SearchOption.AllDirectories))
             {

@@ -1,0 +1,166 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Daldevel.TcpSpy.Manager;
+using Xunit;
+
+namespace Daldevel.TcpSpy.Tests
+{
+    /// <summary>
+    /// The update description's address is the test host's UpdateUrl (App.config, a fixed port on
+    /// 127.0.0.1); Serve answers there while the test needs it. The main window is up before
+    /// anything is served, so that its silent check at start finds nothing.
+    /// </summary>
+    public class UpdateTests
+    {
+        private static readonly Uri fUrl = new Uri(ConfigurationManager.AppSettings["UpdateUrl"]);
+
+        private static string Description(string aVersion, string aUrlLine = "TcpSpy.Url=http://127.0.0.1:{0}/tcpspyupdate.zip")
+        {
+            return "TcpSpy.Version=" + aVersion + "\n" + string.Format(aUrlLine, fUrl.Port) + "\n";
+        }
+
+        private static HttpListener Serve(string aDescription, byte[] aZip = null)
+        {
+            Ui.Run(() => { });
+            HttpListener lListener = new HttpListener();
+            lListener.Prefixes.Add("http://127.0.0.1:" + fUrl.Port + "/");
+            lListener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext lContext = lListener.GetContext();
+                        byte[] lBody = lContext.Request.Url.AbsolutePath == fUrl.AbsolutePath ? Encoding.ASCII.GetBytes(aDescription) : aZip;
+                        lContext.Response.KeepAlive = false;
+                        lContext.Response.ContentLength64 = lBody.Length;
+                        lContext.Response.OutputStream.Write(lBody, 0, lBody.Length);
+                        lContext.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            return lListener;
+        }
+
+        /// <summary>
+        /// Clicks the menu item, answers the message box it opens and returns the box's text.
+        /// </summary>
+        private static string Answer(ToolStripMenuItem aMenu, DialogResult aAnswer)
+        {
+            Ui.Main.BeginInvoke(new Action(aMenu.PerformClick));
+            Form lBox = null;
+            Ui.WaitFor(() => (lBox = Ui.Run(() => Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"))) != null, "the message box");
+            Ui.Run(() => lBox.DialogResult = aAnswer);
+            Ui.WaitFor(() => Ui.Run(() => !Application.OpenForms.OfType<Form>().Contains(lBox)), "the message box to close");
+            return Ui.Field<string>(lBox, "msgbox_text");
+        }
+
+        [Fact]
+        public void CheckForNewVersionOffersTheNewerVersionAndSaysUpToDateWhenNothingIsServed()
+        {
+            ToolStripMenuItem lMenu = Ui.Run(() => Ui.Field<ToolStripMenuItem>(Ui.Main, "mnuCheckForNewVersion"));
+            using (Serve(Description("99.0.0.0")))
+                Assert.StartsWith("A new version (99.0.0.0) is available", Answer(lMenu, DialogResult.No));
+            Assert.Equal("Your current version is up to date!", Answer(lMenu, DialogResult.OK));
+        }
+
+        [Fact]
+        public void CheckForUpdateOffersNothingForTheSameVersionOrWithoutVersionOrUrl()
+        {
+            string lSame = typeof(Core).Assembly.GetName().Version.ToString();
+            foreach (string lDescription in new[] { Description(lSame), Description("99.0.0.0", ""), "" })
+                using (Serve(lDescription))
+                    Assert.Null(UpdateManager.CheckForUpdate());
+        }
+
+        [Fact]
+        public void DownloadUpdateFetchesTheZipIntoUpdateWhereUnzipUpdateUnpacksItAndCleanUpUpdateRemovesIt()
+        {
+            string lSource = Path.Combine(Path.GetTempPath(), "tcpspy-zip-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(lSource, "de"));
+            File.WriteAllText(Path.Combine(lSource, "de", "TcpSpy.resources.dll"), "new");
+            ZipFile.CreateFromDirectory(lSource, lSource + ".zip");
+            byte[] lZip = File.ReadAllBytes(lSource + ".zip");
+            Directory.Delete(lSource, true);
+            File.Delete(lSource + ".zip");
+            // Under the test host the program's folder is the test host's.
+            string lUpdate = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), Consts.UPDATE_DIRECTORY);
+            try
+            {
+                using (Serve(Description("99.0.0.0"), lZip))
+                    Ui.Run(() =>
+                    {
+                        Assert.Equal(new Version(99, 0, 0, 0), UpdateManager.CheckForUpdate());
+                        UpdateManager.DownloadUpdate();
+                        UpdateManager.UnzipUpdate();
+                    });
+                Assert.Equal(lZip, File.ReadAllBytes(Path.Combine(lUpdate, Consts.UPDATE_LOCAL_FILE_NAME)));
+                Assert.Equal("new", File.ReadAllText(Path.Combine(lUpdate, "de", "TcpSpy.resources.dll")));
+                UpdateManager.CleanUpUpdate();
+                Assert.False(Directory.Exists(lUpdate));
+            }
+            finally
+            {
+                if (Directory.Exists(lUpdate))
+                    Directory.Delete(lUpdate, true);
+            }
+        }
+
+        [Fact]
+        public void TheNewExeWaitsForTheOldProgramThenCopiesItselfOverItAndStartsIt()
+        {
+            string lBuild = AppDomain.CurrentDomain.BaseDirectory;
+            string lProgram = Path.Combine(Path.GetTempPath(), "tcpspy-update-" + Guid.NewGuid().ToString("N"));
+            string lUpdate = Path.Combine(lProgram, Consts.UPDATE_DIRECTORY);
+            Directory.CreateDirectory(lUpdate);
+            try
+            {
+                foreach (string lFile in new[] { "TcpSpy.exe", "TcpSpy.exe.config", "Daldevel.Utils.dll", "Stubs.dll" })
+                    File.Copy(Path.Combine(lBuild, lFile), Path.Combine(lUpdate, lFile));
+                File.WriteAllText(Path.Combine(lUpdate, Consts.UPDATE_LOCAL_FILE_NAME), "zip");
+                File.WriteAllText(Path.Combine(lUpdate, Consts.OPTION_FILENAME), "options");
+                File.WriteAllText(Path.Combine(lProgram, "TcpSpy.exe"), "old");
+
+                // Started as StartUpdate starts it.
+                ProcessStartInfo lStartInfo = new ProcessStartInfo(Path.Combine(lUpdate, "TcpSpy.exe"), "\"" + lProgram + "\"");
+                lStartInfo.UseShellExecute = false;
+                lStartInfo.RedirectStandardInput = true;
+                using (Process lNewExe = Process.Start(lStartInfo))
+                {
+                    Assert.False(lNewExe.WaitForExit(1500));
+                    Assert.Equal("old", File.ReadAllText(Path.Combine(lProgram, "TcpSpy.exe")));
+                    lNewExe.StandardInput.Close();
+                    Assert.True(lNewExe.WaitForExit(20000));
+                }
+                Assert.Equal(File.ReadAllBytes(Path.Combine(lBuild, "TcpSpy.exe")), File.ReadAllBytes(Path.Combine(lProgram, "TcpSpy.exe")));
+                Assert.False(File.Exists(Path.Combine(lProgram, Consts.UPDATE_LOCAL_FILE_NAME)) || File.Exists(Path.Combine(lProgram, Consts.OPTION_FILENAME)));
+                Ui.WaitFor(() => !Directory.Exists(lUpdate), "the restarted program to remove Update/");
+            }
+            finally
+            {
+                foreach (Process lProcess in Process.GetProcesses())
+                    try
+                    {
+                        if (File.ReadAllText("/proc/" + lProcess.Id + "/cmdline").Contains(lProgram))
+                            lProcess.Kill();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                Directory.Delete(lProgram, true);
+            }
+        }
+    }
+}
