@@ -1486,7 +1486,13 @@ namespace Daldevel.TcpSpy.Forms
             }
 
             if (tab != null)
+            {
                 tcInspectorSessions.TabPages.Remove(tab);
+                // Its frames are no longer refreshed, and no longer hold the session's data.
+                Manager.Core.SessionInspectors.RemoveAll(f => f.Parent == tab);
+                Manager.Core.SessionStatistics.RemoveAll(f => f.Parent == tab);
+                tab.Dispose();
+            }
 
             return true;
         }

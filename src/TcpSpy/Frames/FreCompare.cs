@@ -623,7 +623,7 @@ namespace Daldevel.TcpSpy.Frames
 			// 
 			// bsStatCompareInfo
 			// 
-			this.bsStatCompareInfo.DataSource = typeof(Daldevel.TcpSpy.Business.StatInfo);
+			this.bsStatCompareInfo.DataSource = typeof(Daldevel.TcpSpy.Business.StatCompareInfo);
 			// 
 			// cmCompareAll
 			// 
@@ -702,7 +702,7 @@ namespace Daldevel.TcpSpy.Frames
 			// 
 			// bsSummary
 			// 
-			this.bsSummary.DataSource = typeof(Daldevel.TcpSpy.Business.StatInfo);
+			this.bsSummary.DataSource = typeof(Daldevel.TcpSpy.Business.StatCompareSummary);
 			// 
 			// cmCompareCalls
 			// 

@@ -581,7 +581,7 @@ namespace Daldevel.TcpSpy.Frames
                 if (((RequestConnectionView)row.DataBoundItem).RequestID == aRequestID)
                 {
                     dvConnectionView.ClearSelection();
-                    row.Cells[0].Selected = true;
+                    dvConnectionView.CurrentCell = row.Cells[0];
                     return true;
                 }
             }
@@ -626,7 +626,11 @@ namespace Daldevel.TcpSpy.Frames
             mnuResendRequest.Visible = Core.IsProEdition;
             sepResendRequest.Visible = Core.IsProEdition;
             mnuConnection.Visible = Core.IsProEdition;
-            if (this.InspectorConnectionView == InspectorConnection.ActiveConnection)
+            if (CurrentSession != Core.MonitoringSession)
+            {
+                // Only the monitoring session's frame names the monitoring tab.
+            }
+            else if (this.InspectorConnectionView == InspectorConnection.ActiveConnection)
             {
                 Core.FrmMain.MonitoringTabText = "Monitoring - active connections";
             }
@@ -640,8 +644,9 @@ namespace Daldevel.TcpSpy.Frames
             }
             // For the monitoring session logged to file there is no in-memory data. A notice panel
             // replaces the grid and inspectors.
-            pnlDataNotAvailable.Visible = (CurrentSession == Core.MonitoringSession && Core.Options.CurrentLogType == LogType.File);
-            spConnections.Visible = !pnlDataNotAvailable.Visible;
+            bool lNoData = (CurrentSession == Core.MonitoringSession && Core.Options.CurrentLogType == LogType.File);
+            pnlDataNotAvailable.Visible = lNoData;
+            spConnections.Visible = !lNoData;
             RefreshCount();
             SetVisibleTabPages();
         }
@@ -687,6 +692,9 @@ namespace Daldevel.TcpSpy.Frames
                         bsConnectionViews.DataSource = CurrentSession.Requests;
                     }
                     Core.Options.InspectorConnectionView = value;
+                    // Mono maps the columns to the properties of the views listed when the grid
+                    // binds (a request lists its own first): SetControlStates binds it again.
+                    dvConnectionView.DataSource = null;
                     SetControlStates();
                 }
                 finally

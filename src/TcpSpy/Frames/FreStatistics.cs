@@ -100,6 +100,10 @@ namespace Daldevel.TcpSpy.Frames
 			StatInfo si = dvWebContentInfos.CurrentRow.DataBoundItem as StatInfo;
 
 			bsWebContentInfoDetails.DataSource = si.Calls;
+			// Mono maps the columns to the properties of the list the grid has when it binds, and
+			// not again when the list changes (calls are requests, listed in another order).
+			dvWebContentInfoDetails.DataSource = null;
+			dvWebContentInfoDetails.DataSource = bsWebContentInfoDetails;
 		}
 
 		private void dvWebContentInfoDetails_DoubleClick(object sender, EventArgs e)
@@ -119,6 +123,8 @@ namespace Daldevel.TcpSpy.Frames
 			StatInfo si = dvWebMethodInfos.CurrentRow.DataBoundItem as StatInfo;
 
 			bsWebMethodInfoDetails.DataSource = si.Calls;
+			dvWebMethodInfoDetails.DataSource = null;
+			dvWebMethodInfoDetails.DataSource = bsWebMethodInfoDetails;
 		}
 
 		private void dvWebMethodInfoDetails_DoubleClick(object sender, EventArgs e)
@@ -137,6 +143,8 @@ namespace Daldevel.TcpSpy.Frames
 			StatInfo si = dvWebUrlInfos.CurrentRow.DataBoundItem as StatInfo;
 
 			bsWebUrlInfoDetails.DataSource = si.Calls;
+			dvWebUrlInfoDetails.DataSource = null;
+			dvWebUrlInfoDetails.DataSource = bsWebUrlInfoDetails;
 		}
 
 		private void dvWebUrlInfoDetails_DoubleClick(object sender, EventArgs e)

@@ -555,6 +555,9 @@ namespace Daldevel.TcpSpy.Helpers
 					byte[] aBuffer = new byte[1024];
 
 					aGuestSocket.Send(aData, aData.Length, SocketFlags.None);
+					// The answer is read until the server closes: say no more requests follow, or a
+					// keep-alive server holds the connection (and the UI thread) open.
+					aGuestSocket.Shutdown(SocketShutdown.Send);
 
 					StringBuilder aBuilder = new StringBuilder();
 
