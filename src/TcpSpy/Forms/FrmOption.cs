@@ -304,7 +304,7 @@ namespace Daldevel.TcpSpy.Forms
             this.cbEncoding.FormattingEnabled = true;
             this.cbEncoding.Items.AddRange(new object[] {
             "Default",
-            "ACSCII",
+            "ASCII",
             "BigEndianUnicode",
             "Unicode",
             "UTF8",
@@ -329,7 +329,6 @@ namespace Daldevel.TcpSpy.Forms
             // butOK
             // 
             this.butOK.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
-            this.butOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.butOK.Location = new System.Drawing.Point(316, 264);
             this.butOK.Name = "butOK";
             this.butOK.Size = new System.Drawing.Size(75, 23);
@@ -446,8 +445,8 @@ namespace Daldevel.TcpSpy.Forms
                 (!String.IsNullOrEmpty(path) && !Directory.Exists(path)))
             {
                 GuiHelper.ShowValidationMessage("Invalid log filename directory!");
-                // butOK is set to return OK, so resetting the result keeps the dialog open for
-                // correction.
+                // butOK has no DialogResult: under Mono it would close the dialog before this
+                // runs. OK is set below once the input is valid.
                 DialogResult = DialogResult.None;
                 return;
             }
@@ -470,6 +469,7 @@ namespace Daldevel.TcpSpy.Forms
             Core.Options.WordWrap = chkWordWrap.Checked;
             Core.Options.XmlIndentation = (int)nudXmlIndent.Value;
             Core.Options.HexSize = (int)nudHexSize.Value;
+            DialogResult = DialogResult.OK;
         }
 
         private void butSelectFilename_Click(object sender, EventArgs e)

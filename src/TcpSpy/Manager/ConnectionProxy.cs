@@ -364,10 +364,12 @@ namespace Daldevel.TcpSpy.Manager
         /// Drops every blank line and every line starting with "If-", such as If-None-Match, so the
         /// server cannot answer with a conditional response. One blank line is appended at the end,
         /// so "GET / HTTP/1.1\r\nIf-None-Match: x\r\n\r\n" becomes "GET / HTTP/1.1\r\n\r\n".
+        /// Only the header is filtered: a body after the first blank line follows unchanged.
         /// </summary>
         static string RemoveHttpCache(string aStr)
         {
-            string[] lStrs = aStr.Replace("\r\n", "\n").Split('\n');
+            int lBodyStart = aStr.IndexOf("\r\n\r\n");
+            string[] lStrs = (lBodyStart < 0 ? aStr : aStr.Substring(0, lBodyStart)).Replace("\r\n", "\n").Split('\n');
             StringBuilder lSb = new StringBuilder();
             foreach (string lStr in lStrs)
             {
@@ -378,7 +380,7 @@ namespace Daldevel.TcpSpy.Manager
                 }
             }
             lSb.Append("\r\n");
-            return lSb.ToString();
+            return lBodyStart < 0 ? lSb.ToString() : lSb.ToString() + aStr.Substring(lBodyStart + 4);
         }
 
         public string DestinationIP
