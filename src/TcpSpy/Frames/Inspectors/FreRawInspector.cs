@@ -12,8 +12,8 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
     public class FreRawInspector : FreBaseInspector
     {
         private SplitContainer splitContainer;
-        private TextBox txtReceived;
-        private TextBox txtSent;
+        protected TextBox txtReceived;
+        protected TextBox txtSent;
 
         public FreRawInspector()
         {
@@ -43,7 +43,14 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
                 return;
             }
 
-            // The bytes are read as captured so far, so an open connection shows too.
+            ShowData(aConnectionView);
+        }
+
+        /// <summary>
+        /// The bytes are read as captured so far, so an open connection shows too.
+        /// </summary>
+        protected virtual void ShowData(ConnectionView aConnectionView)
+        {
             txtReceived.Text = Core.Options.CurrentEncoding.GetString(BusinessHelper.GetData(aConnectionView.ReceivedData, 0, 0));
             txtSent.Text = Core.Options.CurrentEncoding.GetString(BusinessHelper.GetData(aConnectionView.SentData, 0, 0));
         }
