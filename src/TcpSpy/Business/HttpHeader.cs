@@ -196,7 +196,7 @@ namespace Daldevel.TcpSpy.Business
                 // After an interim "HTTP/1.1 100 Continue" block, the next header is appended so
                 // both come back together. Only one such block is handled, and the prefix match is
                 // case-sensitive.
-                if (allData.StartsWith("HTTP/1.1 100 Continue"))
+                if (first.StartsWith("HTTP/1.1 100 Continue"))
                 {
                     endpos = allData.IndexOf("\r\n\r\n");
 

@@ -99,7 +99,7 @@ namespace Daldevel.TcpSpy.Business
 				lKeptLength += lChunk.Length;
 			}
 
-			if (aKeepData == KeepData.None || lKeptLength >= 1024 || HttpHeader.ExtractHeader(aKept).Length > 0)
+			if (aKeepData == KeepData.None || lKeptLength >= 1024)
 			{
 				return new byte[0];
 			}

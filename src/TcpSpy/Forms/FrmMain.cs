@@ -339,7 +339,7 @@ namespace Daldevel.TcpSpy.Forms
             // 
             // lblPaused
             // 
-            this.lblPaused.AutoSize = false;
+            this.lblPaused.AutoSize = true;
             this.lblPaused.BorderSides = System.Windows.Forms.ToolStripStatusLabelBorderSides.Left;
             this.lblPaused.Name = "lblPaused";
             this.lblPaused.Size = new System.Drawing.Size(46, 17);
@@ -1745,7 +1745,8 @@ namespace Daldevel.TcpSpy.Forms
                     }
                 }
 
-                FreInspectors.RefreshCount();
+                // Outside Auto this marks the grid for the timer's (or the next manual) refresh.
+                FreInspectors.RefreshGrid();
             }
             catch (Exception exception)
             {
@@ -1756,7 +1757,7 @@ namespace Daldevel.TcpSpy.Forms
         private void LogConnectionOpenned(object sender, ConnectionStatusEventArgs e)
         {
             if (Manager.Core.MonitoringSession.ConnectionOpenned(e) != null)
-                FreInspectors.ScrollToEnd();
+                FreInspectors.RefreshGrid();
         }
 
         private void LogConnectionStatusChanged(object sender, ConnectionStatusEventArgs e)

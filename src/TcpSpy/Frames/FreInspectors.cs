@@ -311,7 +311,7 @@ namespace Daldevel.TcpSpy.Frames
         {
             this.InspectorConnectionView = InspectorConnection.DetailledRequest;
         }
-        private void RefreshGrid()
+        public void RefreshGrid()
         {
             this.RefreshGrid(false);
         }
@@ -621,6 +621,8 @@ namespace Daldevel.TcpSpy.Frames
                 if (bsConnectionViews.RaiseListChangedEvents != (Core.Options.RefreshMode == RefreshMode.Auto || Core.Options.RefreshMode == RefreshMode.Count))
                 {
                     bsConnectionViews.RaiseListChangedEvents = (Core.Options.RefreshMode == RefreshMode.Auto || Core.Options.RefreshMode == RefreshMode.Count);
+                    // Back in Auto or Count the grid first catches up with the rows added meanwhile.
+                    bsConnectionViews.ResetBindings(false);
                 }
             }
             mnuResendRequest.Visible = Core.IsProEdition;

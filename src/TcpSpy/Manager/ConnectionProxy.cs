@@ -210,10 +210,12 @@ namespace Daldevel.TcpSpy.Manager
     
                     try
                     {
-                        // The next read is posted before forwarding. Both calls are attempted, and
+                        // The chunk is forwarded before the next read is posted, so that a next chunk,
+                        // read on another thread, cannot overtake it. Both calls are attempted, and
                         // the last failure is rethrown so the outer handlers close the connection.
-                        lConnectionDetails.ReceptionSocket.BeginReceive(lConnectionDetails.ReceptionBuffer, 0, lConnectionDetails.ReceptionBuffer.Length,
-                                SocketFlags.None, HandleReceivingCallBack, lConnectionDetails);
+                        lConnectionDetails.SendSocket.BeginSend(
+                            lData, 0, lData.Length, 
+                            SocketFlags.None, HandleSendCallback, lConnectionDetails.SendSocket);
                     }
                     catch (Exception e)
                     {
@@ -222,9 +224,8 @@ namespace Daldevel.TcpSpy.Manager
 
                     try
                     {
-                        lConnectionDetails.SendSocket.BeginSend(
-                            lData, 0, lData.Length, 
-                            SocketFlags.None, HandleSendCallback, lConnectionDetails.SendSocket);
+                        lConnectionDetails.ReceptionSocket.BeginReceive(lConnectionDetails.ReceptionBuffer, 0, lConnectionDetails.ReceptionBuffer.Length,
+                                SocketFlags.None, HandleReceivingCallBack, lConnectionDetails);
                     }
                     catch(Exception e)
                     {
@@ -275,7 +276,7 @@ namespace Daldevel.TcpSpy.Manager
                 int lBytesRead = 0;
                 try
                 {
-                    // Here a failed or empty read ends this direction's loop without closing the
+                    // Here a failed read ends this direction's loop without closing the
                     // connection.
                     lBytesRead = lConnectionDetails.SendSocket.EndReceive(aResult);
                 }
@@ -286,6 +287,8 @@ namespace Daldevel.TcpSpy.Manager
 
                 if (lConnectionDetails.SendSocket.Available == 0 && lBytesRead == 0)
                 {
+                    // The server closed: so does the client's side, which may read until the end.
+                    ConnectionManager.CloseConnection(lConnectionDetails);
                     return;
                 }
 
@@ -300,10 +303,10 @@ namespace Daldevel.TcpSpy.Manager
                         lConnectionDetails.SessionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent, lData));
 
                     Exception lLastException = null;
+                    // Forwarded before the next read, as in HandleReceivingCallBack.
                     try
                     {
-                        lConnectionDetails.SendSocket.BeginReceive(lConnectionDetails.SendBuffer, 0, lConnectionDetails.SendBuffer.Length,
-                            SocketFlags.None, HandleSendingCallBack, lConnectionDetails);
+                        lConnectionDetails.ReceptionSocket.BeginSend(lData, 0, lData.Length, SocketFlags.None, HandleSendCallback, lConnectionDetails.ReceptionSocket);
                     }
                     catch (Exception e)
                     {
@@ -312,7 +315,8 @@ namespace Daldevel.TcpSpy.Manager
 
                     try
                     {
-                        lConnectionDetails.ReceptionSocket.BeginSend(lData, 0, lData.Length, SocketFlags.None, HandleSendCallback, lConnectionDetails.ReceptionSocket);
+                        lConnectionDetails.SendSocket.BeginReceive(lConnectionDetails.SendBuffer, 0, lConnectionDetails.SendBuffer.Length,
+                            SocketFlags.None, HandleSendingCallBack, lConnectionDetails);
                     }
                     catch(Exception e)
                     {
