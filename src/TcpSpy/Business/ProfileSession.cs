@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 
 using Daldevel.TcpSpy.Helpers;
@@ -474,41 +475,17 @@ namespace Daldevel.TcpSpy.Business
 
 		public long SessionDuration
 		{
-			get
-			{
-				long lDuration = 0;
-				foreach (ConnectionView lConnectionView in this.fConnections)
-				{
-					lDuration += lConnectionView.Duration;
-				}
-				return lDuration;
-			}
+			get { return this.fConnections.Sum(lConnectionView => lConnectionView.Duration); }
 		}
 
 		public long SessionReceivedBytes
 		{
-			get
-			{
-				long lBytes = 0;
-				foreach (ConnectionView lConnectionView in this.fConnections)
-				{
-					lBytes += lConnectionView.BytesReceived;
-				}
-				return lBytes;
-			}
+			get { return this.fConnections.Sum(lConnectionView => lConnectionView.BytesReceived); }
 		}
 
 		public long SessionSentBytes
 		{
-			get
-			{
-				long lBytes = 0;
-				foreach (ConnectionView lConnectionView in this.fConnections)
-				{
-					lBytes += lConnectionView.BytesSent;
-				}
-				return lBytes;
-			}
+			get { return this.fConnections.Sum(lConnectionView => lConnectionView.BytesSent); }
 		}
 
 		[XmlIgnore]
