@@ -103,10 +103,6 @@ namespace Daldevel.TcpSpy.Tests
                     lOptions.DestinationPort = lDestinationPort;
                     Ui.Call(Ui.Main, "mnuClear_Click", null, EventArgs.Empty);
                 });
-                // Not waited for by anything the test sees: the relay's last close events (after
-                // ConnectionDetails.LateDispose's 100 ms) still call into the window; a test run
-                // that ends meanwhile does not exit under Mono.
-                Thread.Sleep(300);
             }
         }
 

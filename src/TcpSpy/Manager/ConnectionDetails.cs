@@ -45,7 +45,7 @@ namespace Daldevel.TcpSpy.Manager
         /// </summary>
         ~ConnectionDetails()
         {
-            Dispose(true);
+            Dispose(false);
         }
 
         /// <summary>
@@ -65,7 +65,9 @@ namespace Daldevel.TcpSpy.Manager
         {
             try
             {
-                if (!fDisposed)
+                // From the finalizer (disposing false) the sockets are left to their own: an error
+                // reported from there would call into a window that may be gone.
+                if (!fDisposed && disposing)
                 {
                     if (this.fSendSocket != null)
                     {
