@@ -216,11 +216,29 @@ namespace Daldevel.TcpSpy.Tests
             TcpListener lServer = new TcpListener(IPAddress.Loopback, 0);
             lServer.Start();
             int lServerPort = ((IPEndPoint)lServer.LocalEndpoint).Port;
+            int lClosed = 0;
+            EventHandler<ConnectionStatusEventArgs> lCountClosed = (s, e) => Interlocked.Increment(ref lClosed);
+            ConnectionManager.ConnectionClosed += lCountClosed;
             try
             {
+                // A refused destination ends the client's connection at once, with one message.
+                WithRelay(Ui.FreePort(), lPort =>
+                {
+                    int lBefore = Ui.Run(() => Text(Ui.Field<FreMessages>(Ui.Main, "FreMessages"), "txtMessages").Length);
+                    using (TcpClient lClient = new TcpClient("127.0.0.1", lPort) { ReceiveTimeout = 5000 })
+                    {
+                        Assert.Equal(-1, lClient.GetStream().ReadByte());
+                    }
+                    Thread.Sleep(300);
+                    string lMessages = Ui.Run(() => Text(Ui.Field<FreMessages>(Ui.Main, "FreMessages"), "txtMessages").Substring(lBefore));
+                    Assert.Contains("Error: Could not connect to [127.0.0.1:", lMessages);
+                    Assert.DoesNotContain("Exception", lMessages);
+                });
+
                 WithRelay(lServerPort, lPort =>
                 {
                     // The server's answer comes in many pieces and ends when it closes.
+                    lClosed = 0;
                     Ui.Run(() => Ui.Call(Ui.Main, "mnuPause_Click", null, EventArgs.Empty));
                     Assert.Equal(string.Concat(Pieces(1000)), Exchange(lPort, lServer, 1000));
                     Ui.Run(() =>
@@ -233,6 +251,9 @@ namespace Daldevel.TcpSpy.Tests
                     });
                     Exchange(lPort, lServer, 1);
                     WaitForClosed(1);
+                    // The server closed each of the two first: one close each.
+                    Thread.Sleep(300);
+                    Assert.Equal(2, lClosed);
                 });
 
                 // The server's port is busy: Start shows the message box and the relay stays stopped.
@@ -259,6 +280,7 @@ namespace Daldevel.TcpSpy.Tests
             }
             finally
             {
+                ConnectionManager.ConnectionClosed -= lCountClosed;
                 lServer.Stop();
             }
         }

@@ -71,7 +71,11 @@ namespace Daldevel.TcpSpy.Manager
                 {
                     if (this.fSendSocket != null)
                     {
-                        this.fSendSocket.Shutdown(SocketShutdown.Both);
+                        // A destination that refused the connection has nothing to shut down.
+                        if (this.fSendSocketReady)
+                        {
+                            this.fSendSocket.Shutdown(SocketShutdown.Both);
+                        }
                         this.fSendSocket.Close();
                     }
 

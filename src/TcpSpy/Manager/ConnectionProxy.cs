@@ -287,8 +287,9 @@ namespace Daldevel.TcpSpy.Manager
 
                 if (lConnectionDetails.SendSocket.Available == 0 && lBytesRead == 0)
                 {
-                    // The server closed: so does the client's side, which may read until the end.
-                    ConnectionManager.CloseConnection(lConnectionDetails);
+                    // The server closed: the client's side is half-closed, so the client reads until
+                    // the end, and its own close ends the connection.
+                    lConnectionDetails.ReceptionSocket.Shutdown(SocketShutdown.Send);
                     return;
                 }
 
@@ -303,10 +304,11 @@ namespace Daldevel.TcpSpy.Manager
                         lConnectionDetails.SessionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent, lData));
 
                     Exception lLastException = null;
-                    // Forwarded before the next read, as in HandleReceivingCallBack.
+                    // Sent before the next read is posted, so the server's close, read next, cannot
+                    // half-close the client's side before the chunk is on its way.
                     try
                     {
-                        lConnectionDetails.ReceptionSocket.BeginSend(lData, 0, lData.Length, SocketFlags.None, HandleSendCallback, lConnectionDetails.ReceptionSocket);
+                        lConnectionDetails.ReceptionSocket.Send(lData);
                     }
                     catch (Exception e)
                     {
