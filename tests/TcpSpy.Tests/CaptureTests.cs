@@ -293,10 +293,34 @@ namespace Daldevel.TcpSpy.Tests
             DataGridView lGrid = Inspectors<DataGridView>("dvConnectionView");
             ComboBox lRefresh = Ui.Field<ComboBox>(Ui.Main, "cbRefresh");
             FreInspectors lFrame = Ui.Main.FreInspectors;
+            NumericUpDown lMaxCount = Ui.Field<NumericUpDown>(Ui.Main, "nudRefreshMaxCount");
+            decimal lOldMaxCount = Ui.Run(() => lMaxCount.Value);
             try
             {
                 Ui.Run(() =>
                 {
+                    Ui.Call(Ui.Main, "mnuClear_Click", null, EventArgs.Empty);
+                    // Max count keeps the newest connections, and the count follows.
+                    lRefresh.Text = "Max count";
+                    lMaxCount.Value = 10;
+                    for (int i = 0; i < 11; i++)
+                        Feed("/c" + i);
+                    Assert.Equal(Enumerable.Range(1, 10).Select(i => "/c" + i), lGrid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colWebUrl"].Value));
+                    Assert.Equal("Connections: 10", Inspectors<ToolStripStatusLabel>("lblCount").Text);
+
+                    // The Details of a connection kept with its header only list no request.
+                    Core.Options.CurrentKeepData = KeepData.Header;
+                    Feed("/h");
+                    Core.Options.CurrentKeepData = KeepData.All;
+                    TabControl lTabs = Inspectors<TabControl>("tcView");
+                    lTabs.SelectedTab = Inspectors<TabPage>("tpDetails");
+                    DataGridView lRequests = Ui.Field<DataGridView>(Inspectors<FreRequestInspector>("FreRequestInspector"), "dvRequestDetails");
+                    lGrid.CurrentCell = lGrid.Rows[8].Cells[0];
+                    Assert.Equal(1, lRequests.Rows.Count);
+                    lGrid.CurrentCell = lGrid.Rows[9].Cells[0];
+                    Assert.Equal(0, lRequests.Rows.Count);
+                    lTabs.SelectedTab = Inspectors<TabPage>("tpHeader");
+
                     Ui.Call(Ui.Main, "mnuClear_Click", null, EventArgs.Empty);
                     lRefresh.Text = "Timer";
                     Feed("/t");
@@ -307,6 +331,7 @@ namespace Daldevel.TcpSpy.Tests
                     lRefresh.Text = "Manual";
                     Feed("/m");
                     Assert.Equal(1, lGrid.Rows.Count);
+                    Assert.Equal("Connections: 2", Inspectors<ToolStripStatusLabel>("lblCount").Text);
                     Ui.Call(Ui.Main, "mnuRefresh_Click", null, EventArgs.Empty);
                     Assert.Equal(2, lGrid.Rows.Count);
                     Feed("/p");
@@ -344,6 +369,7 @@ namespace Daldevel.TcpSpy.Tests
                 Ui.Run(() =>
                 {
                     lRefresh.Text = "Auto";
+                    lMaxCount.Value = lOldMaxCount;
                     Ui.Call(Ui.Main, "mnuClear_Click", null, EventArgs.Empty);
                 });
             }

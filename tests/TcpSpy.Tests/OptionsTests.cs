@@ -22,7 +22,7 @@ namespace Daldevel.TcpSpy.Tests
         {
             Option lOptions = Ui.Run(() => Core.Options);
             string lFile = lOptions.OutputFileName, lEncoding = lOptions.CurrentEncodingString;
-            bool lWrap = lOptions.WordWrap, lMemory = lOptions.ShowMemUsage;
+            bool lWrap = lOptions.WordWrap, lMemory = lOptions.ShowMemUsage, lFlatten = lOptions.FlattenWebMethodName;
             string lLog = Path.Combine(Path.GetTempPath(), "tcpspy-options.log");
             IAsyncResult lMenu = Ui.Main.BeginInvoke(new Action(() => Ui.Call(Ui.Main, "mnuOptions_Click", null, EventArgs.Empty)));
             FrmOption lDialog = WaitForForm<FrmOption>();
@@ -41,6 +41,7 @@ namespace Daldevel.TcpSpy.Tests
                     lEncodings.SelectedIndex = lEncodings.Items.IndexOf("ASCII");
                     Ui.Field<CheckBox>(lDialog, "chkWordWrap").Checked = !lWrap;
                     Ui.Field<CheckBox>(lDialog, "chkShowMemUsage").Checked = false;
+                    Ui.Field<CheckBox>(lDialog, "chkFlattenWebMethod").Checked = false;
                 }));
                 Click(lDialog, lLog);
                 Ui.WaitFor(() => lMenu.IsCompleted, "the dialog to close");
@@ -50,6 +51,13 @@ namespace Daldevel.TcpSpy.Tests
                     Assert.Same(Encoding.ASCII, lOptions.CurrentEncoding);
                     Assert.Equal(!lWrap, lOptions.WordWrap);
                     Assert.Equal("", Ui.Field<ToolStripStatusLabel>(Ui.Main, "lblMemUsage").Text);
+                    // Not shortened, a web method keeps its long name.
+                    ProfileSession lSession = new ProfileSession("soap");
+                    Guid lId = Guid.NewGuid();
+                    lSession.ConnectionOpenned(new ConnectionStatusEventArgs("10.0.0.1", lId, 0, 0, DateTime.Now, DateTime.Now, 0));
+                    lSession.ConnectionStatusChanged(new ReceivedDataEventArgs("10.0.0.1", lId, 9, 0,
+                        Encoding.ASCII.GetBytes("POST /s HTTP/1.1\r\nSOAPAction: \"http://www.tempuri.org/GetData\"\r\n\r\n")));
+                    Assert.Equal("http://www.tempuri.org/GetData", lSession.ConnectionClosed(new ConnectionStatusEventArgs("10.0.0.1", lId, 0, 0, DateTime.Now, DateTime.Now, 0)).WebMethodName);
                 });
             }
             finally
@@ -58,6 +66,7 @@ namespace Daldevel.TcpSpy.Tests
                 {
                     lOptions.OutputFileName = lFile;
                     lOptions.CurrentEncodingString = lEncoding;
+                    lOptions.FlattenWebMethodName = lFlatten;
                     lOptions.WordWrap = lWrap;
                     lOptions.ShowMemUsage = lMemory;
                     Ui.Call(Ui.Main, "timerMemUsage_Tick", null, EventArgs.Empty);

@@ -670,6 +670,7 @@ namespace Daldevel.TcpSpy.Forms
             this.mnuLogFile.Name = "mnuLogFile";
             this.mnuLogFile.Size = new System.Drawing.Size(171, 22);
             this.mnuLogFile.Text = "Log file";
+            this.mnuLogFile.Click += new System.EventHandler(this.tiLogFile_Click);
             // 
             // mnuStatistics
             // 
@@ -1747,6 +1748,7 @@ namespace Daldevel.TcpSpy.Forms
 
                 // Outside Auto this marks the grid for the timer's (or the next manual) refresh.
                 FreInspectors.RefreshGrid();
+                FreInspectors.RefreshCount();
             }
             catch (Exception exception)
             {
@@ -1757,7 +1759,14 @@ namespace Daldevel.TcpSpy.Forms
         private void LogConnectionOpenned(object sender, ConnectionStatusEventArgs e)
         {
             if (Manager.Core.MonitoringSession.ConnectionOpenned(e) != null)
+            {
+                // In Max count mode the oldest connections leave the session past the count.
+                while (Manager.Core.Options.RefreshMode == RefreshMode.Count &&
+                       Manager.Core.MonitoringSession.Connections.Count > Manager.Core.Options.RefreshMaxCount)
+                    Manager.Core.MonitoringSession.RemoveConnectionView(Manager.Core.MonitoringSession.Connections[0]);
                 FreInspectors.RefreshGrid();
+                FreInspectors.ScrollToEnd();
+            }
         }
 
         private void LogConnectionStatusChanged(object sender, ConnectionStatusEventArgs e)

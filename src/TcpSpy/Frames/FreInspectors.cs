@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using System.Reflection;
 using Daldevel.TcpSpy.Business;
 using Daldevel.TcpSpy.Manager;
 using Daldevel.TcpSpy.Helpers;
@@ -551,6 +552,13 @@ namespace Daldevel.TcpSpy.Frames
             if (Core.Options.ScrollToEnd && dvConnectionView.Rows.Count > 0)
             {
                 dvConnectionView.FirstDisplayedScrollingRowIndex = dvConnectionView.Rows.Count - 1;
+                // Mono's setter only stores the index: its grid follows its scroll bar's Scroll event,
+                // which moves the view and leaves the current row as it is.
+                ScrollBar lScrollBar = (ScrollBar)typeof(DataGridView).GetProperty("VerticalScrollBar",
+                    BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dvConnectionView, null);
+                lScrollBar.Value = Math.Max(lScrollBar.Minimum, lScrollBar.Maximum - lScrollBar.LargeChange + 1);
+                typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lScrollBar,
+                    new object[] { new ScrollEventArgs(ScrollEventType.EndScroll, lScrollBar.Value) });
             }
         }
         public bool SelectConnection(Guid aConnectionID)

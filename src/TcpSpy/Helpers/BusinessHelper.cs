@@ -182,7 +182,7 @@ namespace Daldevel.TcpSpy.Helpers
 
 		/// <summary>
 		/// Returns the path of the SOAPAction URI without its leading slash, or the raw value if it
-		/// does not parse; returns "" whenever FlattenWebMethodName is off.
+		/// does not parse; returns the whole SOAPAction value when FlattenWebMethodName is off.
 		/// </summary>
 		public static string ExtractSoapAction(string aLine)
 		{
@@ -210,7 +210,7 @@ namespace Daldevel.TcpSpy.Helpers
 			}
 			else
 			{
-				return "";
+				return aSoapActionURL;
 			}
 
 			return aFlatMethodName;

@@ -93,9 +93,10 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
                 return;
             }
 
-            // Unless all data is kept, the grid keeps whatever it was bound to before.
+            // Unless all data is kept, the grid lists no request.
             if (aConnectionView.KeepData != KeepData.All)
             {
+                bsRequestDetails.DataSource = null;
                 return;
             }
 
