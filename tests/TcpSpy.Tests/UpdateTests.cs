@@ -6,8 +6,10 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using Daldevel.TcpSpy.Business;
 using Daldevel.TcpSpy.Manager;
 using Xunit;
 
@@ -41,6 +43,11 @@ namespace Daldevel.TcpSpy.Tests
                     {
                         HttpListenerContext lContext = lListener.GetContext();
                         byte[] lBody = lContext.Request.Url.AbsolutePath == fUrl.AbsolutePath ? Encoding.ASCII.GetBytes(aDescription) : aZip;
+                        if (lBody == null)
+                        {
+                            lContext.Response.StatusCode = 404;
+                            lBody = new byte[0];
+                        }
                         lContext.Response.KeepAlive = false;
                         lContext.Response.ContentLength64 = lBody.Length;
                         lContext.Response.OutputStream.Write(lBody, 0, lBody.Length);
@@ -55,11 +62,11 @@ namespace Daldevel.TcpSpy.Tests
         }
 
         /// <summary>
-        /// Clicks the menu item, answers the message box it opens and returns the box's text.
+        /// Runs aAction on the UI thread, answers the message box it opens and returns the box's text.
         /// </summary>
-        private static string Answer(ToolStripMenuItem aMenu, DialogResult aAnswer)
+        private static string Answer(Action aAction, DialogResult aAnswer)
         {
-            Ui.Main.BeginInvoke(new Action(aMenu.PerformClick));
+            Ui.Main.BeginInvoke(aAction);
             Form lBox = null;
             Ui.WaitFor(() => (lBox = Ui.Run(() => Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"))) != null, "the message box");
             Ui.Run(() => lBox.DialogResult = aAnswer);
@@ -72,8 +79,28 @@ namespace Daldevel.TcpSpy.Tests
         {
             ToolStripMenuItem lMenu = Ui.Run(() => Ui.Field<ToolStripMenuItem>(Ui.Main, "mnuCheckForNewVersion"));
             using (Serve(Description("99.0.0.0")))
-                Assert.StartsWith("A new version (99.0.0.0) is available", Answer(lMenu, DialogResult.No));
-            Assert.Equal("Your current version is up to date!", Answer(lMenu, DialogResult.OK));
+                Assert.StartsWith("A new version (99.0.0.0) is available", Answer(lMenu.PerformClick, DialogResult.No));
+            Assert.Equal("Your current version is up to date!", Answer(lMenu.PerformClick, DialogResult.OK));
+
+            // At start, a download that fails reaches the error handler, then the connection dialog opens.
+            Exception lError = null;
+            ThreadExceptionEventHandler lHandler = (s, e) => lError = e.Exception;
+            Ui.Run(() => Application.ThreadException += lHandler);
+            try
+            {
+                using (Serve(Description("99.0.0.0")))
+                    Answer(() => Ui.Call(Ui.Main, "FrmMain_Shown", null, EventArgs.Empty), DialogResult.Yes);
+                Forms.FrmConnection lDialog = OptionsTests.WaitForForm<Forms.FrmConnection>();
+                lDialog.Invoke(new Action(lDialog.Close));
+                Assert.Contains("404", lError.Message);
+            }
+            finally
+            {
+                Ui.Run(() => Application.ThreadException -= lHandler);
+                string lUpdate = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), Consts.UPDATE_DIRECTORY);
+                if (Directory.Exists(lUpdate))
+                    Directory.Delete(lUpdate, true);
+            }
         }
 
         [Fact]
@@ -115,6 +142,61 @@ namespace Daldevel.TcpSpy.Tests
             {
                 if (Directory.Exists(lUpdate))
                     Directory.Delete(lUpdate, true);
+            }
+        }
+
+        /// <summary>Runs xdotool on the test's display and returns what it printed.</summary>
+        private static string XDoTool(string aArguments)
+        {
+            ProcessStartInfo lStartInfo = new ProcessStartInfo("xdotool", aArguments);
+            lStartInfo.UseShellExecute = false;
+            lStartInfo.RedirectStandardOutput = true;
+            using (Process lProcess = Process.Start(lStartInfo))
+            {
+                string lOutput = lProcess.StandardOutput.ReadToEnd();
+                lProcess.WaitForExit();
+                return lOutput.Trim();
+            }
+        }
+
+        [Fact]
+        public void AnUpdateAcceptedAtStartClosesTheMainWindowSoItsPlacementIsSaved()
+        {
+            string lBuild = AppDomain.CurrentDomain.BaseDirectory;
+            string lProgram = Path.Combine(Path.GetTempPath(), "tcpspy-handover-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(lProgram);
+            try
+            {
+                foreach (string lFile in new[] { "TcpSpy.exe", "TcpSpy.exe.config", "Daldevel.Utils.dll", "Stubs.dll" })
+                    File.Copy(Path.Combine(lBuild, lFile), Path.Combine(lProgram, lFile));
+                // The program asks the test's address.
+                string lConfig = Path.Combine(lProgram, "TcpSpy.exe.config");
+                File.WriteAllText(lConfig, Regex.Replace(File.ReadAllText(lConfig), "value=\"[^\"]*\"", "value=\"" + fUrl + "\""));
+                ZipFile.CreateFromDirectory(lProgram, lProgram + ".zip");
+                using (Serve(Description("99.0.0.0"), File.ReadAllBytes(lProgram + ".zip")))
+                using (Process lOld = Process.Start(new ProcessStartInfo(Path.Combine(lProgram, "TcpSpy.exe")) { UseShellExecute = false }))
+                {
+                    // The program's own start-up check asks; Yes is clicked as a user clicks it.
+                    Ui.WaitFor(() => XDoTool("search --name ^Yes$") != "", "the update question", 30);
+                    XDoTool("search --name ^Yes$ mousemove --window %1 5 5 click 1");
+                    Assert.True(lOld.WaitForExit(30000), "the old program ends");
+                }
+                Option lSaved = (Option)Utils.SerializationUtils.LoadObjectFromFile(Path.Combine(lProgram, Consts.OPTION_FILENAME), typeof(Option));
+                Assert.True(lSaved.FrmMainInfo.Width > 0 && lSaved.FrmMainInfo.Height > 0, "the window placement is saved");
+            }
+            finally
+            {
+                foreach (Process lProcess in Process.GetProcesses())
+                    try
+                    {
+                        if (File.ReadAllText("/proc/" + lProcess.Id + "/cmdline").Contains(lProgram))
+                            lProcess.Kill();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                Directory.Delete(lProgram, true);
+                File.Delete(lProgram + ".zip");
             }
         }
 

@@ -1598,8 +1598,16 @@ namespace Daldevel.TcpSpy.Forms
             if (Manager.Core.Options.CheckForUpdateAtStartup)
             {
                 // If an update was started, the connection dialog is not opened.
-                if (CheckForUpdate(true))
-                    return;
+                try
+                {
+                    if (CheckForUpdate(true))
+                        return;
+                }
+                catch (Exception exception)
+                {
+                    // Under Mono an error in Shown does not reach Application.ThreadException.
+                    Application.OnThreadException(exception);
+                }
             }
 
             // The connection dialog opens at every start.

@@ -143,7 +143,9 @@ namespace Daldevel.TcpSpy.Manager
         public static void StartUpdate()
         {
             fUpdateProcess = StartProgram(Path.Combine(UpdateDirectory, Path.GetFileName(Application.ExecutablePath)), "\"" + ProgramDirectory + "\"");
-            Application.Exit();
+            // Closed, not Application.Exit: under Mono Exit skips FormClosed, where the window
+            // placement is saved.
+            Core.FrmMain.Close();
         }
 
         /// <summary>
