@@ -116,7 +116,10 @@ namespace Daldevel.TcpSpy.Tests
             Ui.Run(() => { });
             ProfileSession lSession = new ProfileSession("stats");
             ConnectionView[] lConnections = CaptureSample(lSession);
-            ConnectionView lOpen = Capture(lSession, true, B("GET /open HTTP/1.1\r\n\r\n"));
+            byte[] lOpenAnswer = B("HTTP/1.1 200 OK\r\nContent-Length: 2\r\n\r\nok");
+            ConnectionView lOpen = Capture(lSession, true, B("GET /open HTTP/1.1\r\n\r\n"), lOpenAnswer);
+            // The open request is the grid's current row: it shows the notice until it closes.
+            lOpen.Requests[0].Analyse();
             RequestConnectionView lFirst = lConnections[0].Requests[0], lSecond = lConnections[0].Requests[1];
             Assert.Equal(new[] { "GetUser=2" }, Names(lSession.WebMethodRequestInfoList));
             Assert.Equal(new[] { "text/xml=2", "image/png=1" }, Names(lSession.WebContentInfoList));
@@ -136,6 +139,7 @@ namespace Daldevel.TcpSpy.Tests
             Assert.Equal(new[] { "/svc.asmx=2" }, Names(lSession.WebUrlInfoList));
             lSession.CloseAllConnections();
             Assert.Equal(new[] { "/svc.asmx=2", "/open=1" }, Names(lSession.WebUrlInfoList));
+            Assert.Equal(lOpenAnswer.Length, lSession.WebUrlInfoList[1].TotalBytesSent);
             Assert.Empty(lSession.ActiveConnections);
             lSession.RemoveConnectionView(lSecond);
             Assert.Equal(new[] { "GetUser=1" }, Names(lSession.WebMethodRequestInfoList));
@@ -194,12 +198,21 @@ namespace Daldevel.TcpSpy.Tests
                 Assert.Equal(UIView.Inspectors, Core.View);
                 Assert.Equal(InspectorConnection.DetailledRequest, Core.FrmMain.FreInspectors.InspectorConnectionView);
                 Assert.Same(lCall, Core.FrmMain.FreInspectors.CurrentConnectionView);
+                // The master grid paints its figures again after an action and after new traffic.
+                int lPaints = 0;
+                lMaster.Invalidated += (s, e) => lPaints++;
                 Ui.Field<ToolStripMenuItem>(lFrame, "mnuExcludeFromStatistics").PerformClick();
                 Assert.True(lCall.Excluded);
                 Assert.DoesNotContain(lDetails.Rows.Cast<DataGridViewRow>(), r => r.DataBoundItem == lCall);
+                Assert.True(lPaints > 0, "repainted after the exclusion");
+                lPaints = 0;
+                Capture(lSession, false, B("GET /logo.png HTTP/1.1\r\n\r\n"), B("HTTP/1.1 200 OK\r\nContent-Type: image/png\r\n\r\n"));
+                Assert.True(lPaints > 0, "repainted after new traffic");
                 lDetails.CurrentCell = lDetails.Rows[lRow(lOther)].Cells[0];
                 Ui.Field<ToolStripMenuItem>(lFrame, "mnuRemoveConnectionView").PerformClick();
                 Assert.DoesNotContain(lOther, lSession.Requests.Concat(lSession.WebContentInfoList.SelectMany(s => s.Calls)));
+                // Its group is gone: the details list the calls of the row now highlighted.
+                Assert.Equal(((StatInfo)lMaster.CurrentRow.DataBoundItem).Calls, lDetails.Rows.Cast<DataGridViewRow>().Select(r => r.DataBoundItem));
             }, () =>
             {
                 foreach (ConnectionView lConnection in lConnections ?? new ConnectionView[0])
@@ -263,11 +276,13 @@ namespace Daldevel.TcpSpy.Tests
                 lAdded.Add(Capture(lSession, true, B("GET /open HTTP/1.1\r\n\r\n")));
                 foreach (var lView in new[]
                 {
-                    Tuple.Create("mnuViewActiveConnections", (IList)lSession.ActiveConnections, "Monitoring - active connections", "Connections: "),
                     Tuple.Create("mnuViewAllRequests", (IList)lSession.Requests, "Monitoring - detailled requests", "Requests: "),
                     Tuple.Create("mnuViewAllConnections", (IList)lSession.Connections, "Monitoring - all connections", "Connections: "),
+                    Tuple.Create("mnuViewActiveConnections", (IList)lSession.ActiveConnections, "Monitoring - active connections", "Connections: "),
                 })
                 {
+                    // Each switch leaves a longer list whose last row is current.
+                    lGrid.CurrentCell = lGrid.Rows[lGrid.Rows.Count - 1].Cells[0];
                     Ui.Call(lMain, lView.Item1 + "_Click", null, EventArgs.Empty);
                     Assert.Same(lView.Item2, Ui.Field<BindingSource>(lFrame, "bsConnectionViews").DataSource);
                     Assert.True(Ui.Field<ToolStripMenuItem>(lMain, lView.Item1).Checked);

@@ -80,6 +80,7 @@ namespace Daldevel.TcpSpy.Business
             fConnection = HttpConnection.None;
             fCookie = "";
             fHttpType = HttpType.None;
+            fHeaderLength = -1;
             ContentLength = 0;
             
             // CRLF is folded to LF first, so blocks with bare LF line ends split the same way.
@@ -115,6 +116,7 @@ namespace Daldevel.TcpSpy.Business
                 // Any other first line leaves every field at its reset value.
                 return;
             }
+            fHeaderLength = fValue.Length;
 
             // Field names match by case-insensitive prefix. When a field repeats, the last one
             // wins.

@@ -49,6 +49,8 @@ namespace Daldevel.TcpSpy.Business
 					if (!lStatInfo.Calls.Contains(aRequest))
 					{
 						lStatInfo.AddCall(aRequest);
+						// The grids bound to the list show the new figures.
+						aList.ResetItem(aList.IndexOf(lStatInfo));
 					}
 					return;
 				}
@@ -170,6 +172,10 @@ namespace Daldevel.TcpSpy.Business
 				if (aList[i].Calls.Count == 0)
 				{
 					aList.RemoveAt(i);
+				}
+				else
+				{
+					aList.ResetItem(i);
 				}
 			}
 		}

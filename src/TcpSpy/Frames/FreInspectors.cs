@@ -689,6 +689,10 @@ namespace Daldevel.TcpSpy.Frames
                 this.BeginUpdate();
                 try
                 {
+                    // Unbound before the list is swapped: Mono's grid fails on a shorter list while
+                    // bound. It also maps the columns to the properties of the views listed when it
+                    // binds (a request lists its own first): SetControlStates binds it again.
+                    dvConnectionView.DataSource = null;
                     if (value == InspectorConnection.ActiveConnection)
                     {
                         bsConnectionViews.DataSource = CurrentSession.ActiveConnections;
@@ -702,9 +706,6 @@ namespace Daldevel.TcpSpy.Frames
                         bsConnectionViews.DataSource = CurrentSession.Requests;
                     }
                     Core.Options.InspectorConnectionView = value;
-                    // Mono maps the columns to the properties of the views listed when the grid
-                    // binds (a request lists its own first): SetControlStates binds it again.
-                    dvConnectionView.DataSource = null;
                     SetControlStates();
                 }
                 finally

@@ -48,12 +48,13 @@ namespace Daldevel.TcpSpy.Frames
 
 		#region Mouse handlers
 		/// <summary>
-		/// Updates the summary labels as well as the chart.
+		/// Updates the summary labels as well as the chart, and the details of each current group.
 		/// </summary>
 		private void butRefresh_Click(object sender, EventArgs e)
 		{
 			RefreshChart();
 			SetControlStates();
+			Clear();
 		}
 
 		private void cbChartType_SelectedIndexChanged(object sender, EventArgs e)
@@ -367,6 +368,8 @@ namespace Daldevel.TcpSpy.Frames
 		private void mnuExcludeFromStatistics_Click(object sender, EventArgs e)
 		{
 			CurrentSession.ExcludeConnectionView(CurrentConnectionView);
+			// A group left without calls leaves its grid: the details follow the row now current.
+			Clear();
 		}
 
 		private void mnuFlag_Click(object sender, EventArgs e)
@@ -390,6 +393,7 @@ namespace Daldevel.TcpSpy.Frames
 		private void mnuRemoveConnectionView_Click(object sender, EventArgs e)
 		{
 			CurrentSession.RemoveConnectionView(CurrentConnectionView);
+			Clear();
 		}
 		#endregion
 
