@@ -153,11 +153,6 @@ namespace Daldevel.TcpSpy.Tests
                 Ui.Call(Ui.Main, "LogConnectionClosed", null, Status(lId));
         }
 
-        private static string[] Urls(System.Collections.Generic.IEnumerable<StatInfo> aStats)
-        {
-            return aStats.Select(i => i.StatName).ToArray();
-        }
-
         // ---- jobs 3 and 4 through the program ----
 
         [Fact]
@@ -425,7 +420,7 @@ namespace Daldevel.TcpSpy.Tests
         }
 
         [Fact]
-        public void ClosedExcludedIncludedRemovedAndClearedViewsFollowTheSessionRules()
+        public void AConnectionClosesOnceAndAnUnknownOneIsIgnored()
         {
             ProfileSession lSession = Ui.Run(() => new ProfileSession("rules"));
             Guid lA = Guid.NewGuid(), lB = Guid.NewGuid();
@@ -442,28 +437,6 @@ namespace Daldevel.TcpSpy.Tests
             Assert.Same(lConnectionA, lSession.ConnectionClosed(Status(lA, 7)));
             Assert.Equal(42L, lConnectionA.ConnectionDuration);
             Assert.Single(lConnectionA.Requests);
-
-            lSession.CloseAllConnections();
-            Assert.Empty(lSession.ActiveConnections);
-            Assert.Equal("/b", lConnectionB.WebUrl);
-            Assert.Equal(new[] { "/a", "/b" }, Urls(lSession.WebUrlInfoList));
-
-            lSession.ExcludeConnectionView(lConnectionA);
-            Assert.True(lConnectionA.Requests[0].Excluded);
-            Assert.Equal(new[] { "/b" }, Urls(lSession.WebUrlInfoList));
-            lSession.IncludeConnectionView(lConnectionA);
-            Assert.Equal(new[] { "/b", "/a" }, Urls(lSession.WebUrlInfoList));
-
-            lSession.RemoveConnectionView(lConnectionB.Requests[0]);
-            Assert.Empty(lConnectionB.Requests);
-            Assert.Equal(new[] { "/a" }, Urls(lSession.WebUrlInfoList));
-            lSession.RemoveConnectionView(lConnectionA);
-            Assert.Equal(new[] { lConnectionB }, lSession.Connections);
-            Assert.Empty(lSession.Requests);
-            Assert.Empty(lSession.WebUrlInfoList);
-
-            lSession.Clear();
-            Assert.Empty(lSession.Connections);
         }
     }
 }

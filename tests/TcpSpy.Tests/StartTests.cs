@@ -11,7 +11,6 @@ namespace Daldevel.TcpSpy.Tests
         [Fact]
         public void MainWindowLoadsWithTheMonitoringSessionAndStoresTheConnectionProfile()
         {
-            Assert.Null(Ui.StartError);
             Ui.Run(() =>
             {
                 TabControl lTabs = Ui.Field<TabControl>(Ui.Main, "tcInspectorSessions");
@@ -22,6 +21,8 @@ namespace Daldevel.TcpSpy.Tests
                 Assert.Equal("localhost", Core.Options.DestinationIP);
                 Assert.False(Core.Options.StartImmediatly);
             });
+            // Set while the window starts, which Ui.Run waits for.
+            Assert.Null(Ui.StartError);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace Daldevel.TcpSpy.Business
@@ -34,13 +33,24 @@ namespace Daldevel.TcpSpy.Business
 		/// </summary>
 		public void LoadToGrid(DataGridView aDataGridView, DataGridViewColumn[] aColumns)
 		{
-			DataGridViewColumn[] lColumns = aColumns
-				.Select((lColumn, lIndex) => new { Column = lColumn, Info = this.Find(lColumn.Name), Index = lIndex })
-				.OrderBy(x => x.Info != null ? x.Info.DisplayIndex : x.Index)
-				.Select(x => x.Column).ToArray();
+			List<DataGridViewColumn> lColumns = new List<DataGridViewColumn>();
+			List<int> lIndexes = new List<int>();
+			for (int i = 0; i < aColumns.Length; i++)
+			{
+				DataGridColumnInfo lInfo = this.Find(aColumns[i].Name);
+				int lIndex = lInfo != null ? lInfo.DisplayIndex : i;
+				// Inserted after the columns of the same index, so the sort is stable.
+				int lPosition = lIndexes.Count;
+				while (lPosition > 0 && lIndexes[lPosition - 1] > lIndex)
+				{
+					lPosition--;
+				}
+				lIndexes.Insert(lPosition, lIndex);
+				lColumns.Insert(lPosition, aColumns[i]);
+			}
 
 			aDataGridView.Columns.Clear();
-			aDataGridView.Columns.AddRange(lColumns);
+			aDataGridView.Columns.AddRange(lColumns.ToArray());
 
 			foreach (DataGridViewColumn lColumn in lColumns)
 			{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Serialization;
 
 using Daldevel.TcpSpy.Helpers;
@@ -371,7 +370,8 @@ namespace Daldevel.TcpSpy.Business
 
 		/// <summary>
 		/// Removes the view from every list; a connection takes its requests along, and a request
-		/// also leaves its connection, so it does not come back when the session is saved and loaded.
+		/// also leaves its connection, so it does not come back when the session is saved and
+		/// loaded.
 		/// </summary>
 		public void RemoveConnectionView(ConnectionView aConnectionView)
 		{
@@ -481,17 +481,41 @@ namespace Daldevel.TcpSpy.Business
 
 		public long SessionDuration
 		{
-			get { return this.fConnections.Sum(lConnectionView => lConnectionView.Duration); }
+			get
+			{
+				long lDuration = 0;
+				foreach (ConnectionView lConnectionView in this.fConnections)
+				{
+					lDuration += lConnectionView.Duration;
+				}
+				return lDuration;
+			}
 		}
 
 		public long SessionReceivedBytes
 		{
-			get { return this.fConnections.Sum(lConnectionView => lConnectionView.BytesReceived); }
+			get
+			{
+				long lBytes = 0;
+				foreach (ConnectionView lConnectionView in this.fConnections)
+				{
+					lBytes += lConnectionView.BytesReceived;
+				}
+				return lBytes;
+			}
 		}
 
 		public long SessionSentBytes
 		{
-			get { return this.fConnections.Sum(lConnectionView => lConnectionView.BytesSent); }
+			get
+			{
+				long lBytes = 0;
+				foreach (ConnectionView lConnectionView in this.fConnections)
+				{
+					lBytes += lConnectionView.BytesSent;
+				}
+				return lBytes;
+			}
 		}
 
 		[XmlIgnore]

@@ -9,6 +9,9 @@ namespace Daldevel.TcpSpy.Controls
     /// </summary>
     public class DataGridViewBoolAsImageColumn : DataGridViewColumn
     {
+        private Image fImageFalse;
+        private Image fImageTrue;
+
         public DataGridViewBoolAsImageColumn()
             : base(new DataGridViewBoolAsImageCell())
         {
@@ -27,9 +30,17 @@ namespace Daldevel.TcpSpy.Controls
             return lColumn;
         }
 
-        public Image ImageFalse { get; set; }
+        public Image ImageFalse
+        {
+            get { return fImageFalse; }
+            set { fImageFalse = value; }
+        }
 
-        public Image ImageTrue { get; set; }
+        public Image ImageTrue
+        {
+            get { return fImageTrue; }
+            set { fImageTrue = value; }
+        }
     }
 
     /// <summary>

@@ -1490,8 +1490,11 @@ namespace Daldevel.TcpSpy.Forms
             {
                 tcInspectorSessions.TabPages.Remove(tab);
                 // Its frames are no longer refreshed, and no longer hold the session's data.
-                Manager.Core.SessionInspectors.RemoveAll(f => f.Parent == tab);
-                Manager.Core.SessionStatistics.RemoveAll(f => f.Parent == tab);
+                foreach (Control control in tab.Controls)
+                {
+                    Manager.Core.SessionInspectors.Remove(control as FreInspectors);
+                    Manager.Core.SessionStatistics.Remove(control as FreStatistics);
+                }
                 tab.Dispose();
             }
 
@@ -1880,7 +1883,8 @@ namespace Daldevel.TcpSpy.Forms
             if (Manager.Core.ServerState != ServerState.Stopped)
                 butStop.PerformClick();
 
-            // Close, not Application.Exit: under Mono Exit skips FormClosed, where the options are saved.
+            // Close, not Application.Exit: under Mono Exit skips FormClosed, where the options are
+            // saved.
             Close();
         }
 

@@ -156,8 +156,8 @@ namespace Daldevel.TcpSpy.Forms
 
         private void butOK_Click(object sender, EventArgs e)
         {
-            // As in FrmConnection, butOK has no DialogResult so that a refusal keeps the dialog open
-            // under Mono.
+            // As in FrmConnection, butOK has no DialogResult so that a refusal keeps the dialog
+            // open under Mono.
             if (!fProperties && String.IsNullOrEmpty(txtFileName.Text.Trim()))
             {
                 GuiHelper.ShowValidationMessage("Please enter a filename!");

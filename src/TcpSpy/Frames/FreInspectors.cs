@@ -552,8 +552,8 @@ namespace Daldevel.TcpSpy.Frames
             if (Core.Options.ScrollToEnd && dvConnectionView.Rows.Count > 0)
             {
                 dvConnectionView.FirstDisplayedScrollingRowIndex = dvConnectionView.Rows.Count - 1;
-                // Mono's setter only stores the index: its grid follows its scroll bar's Scroll event,
-                // which moves the view and leaves the current row as it is.
+                // Mono's setter only stores the index: its grid follows its scroll bar's Scroll
+                // event, which moves the view and leaves the current row as it is.
                 ScrollBar lScrollBar = (ScrollBar)typeof(DataGridView).GetProperty("VerticalScrollBar",
                     BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dvConnectionView, null);
                 lScrollBar.Value = Math.Max(lScrollBar.Minimum, lScrollBar.Maximum - lScrollBar.LargeChange + 1);
@@ -629,28 +629,29 @@ namespace Daldevel.TcpSpy.Frames
                 if (bsConnectionViews.RaiseListChangedEvents != (Core.Options.RefreshMode == RefreshMode.Auto || Core.Options.RefreshMode == RefreshMode.Count))
                 {
                     bsConnectionViews.RaiseListChangedEvents = (Core.Options.RefreshMode == RefreshMode.Auto || Core.Options.RefreshMode == RefreshMode.Count);
-                    // Back in Auto or Count the grid first catches up with the rows added meanwhile.
+                    // Back in Auto or Count the grid first catches up with the rows added
+                    // meanwhile.
                     bsConnectionViews.ResetBindings(false);
                 }
             }
             mnuResendRequest.Visible = Core.IsProEdition;
             sepResendRequest.Visible = Core.IsProEdition;
             mnuConnection.Visible = Core.IsProEdition;
-            if (CurrentSession != Core.MonitoringSession)
+            // Only the monitoring session's frame names the monitoring tab.
+            if (CurrentSession == Core.MonitoringSession)
             {
-                // Only the monitoring session's frame names the monitoring tab.
-            }
-            else if (this.InspectorConnectionView == InspectorConnection.ActiveConnection)
-            {
-                Core.FrmMain.MonitoringTabText = "Monitoring - active connections";
-            }
-            else if (this.InspectorConnectionView == InspectorConnection.AllConnection)
-            {
-                Core.FrmMain.MonitoringTabText = "Monitoring - all connections";
-            }
-            else
-            {
-                Core.FrmMain.MonitoringTabText = "Monitoring - detailled requests";
+                if (this.InspectorConnectionView == InspectorConnection.ActiveConnection)
+                {
+                    Core.FrmMain.MonitoringTabText = "Monitoring - active connections";
+                }
+                else if (this.InspectorConnectionView == InspectorConnection.AllConnection)
+                {
+                    Core.FrmMain.MonitoringTabText = "Monitoring - all connections";
+                }
+                else
+                {
+                    Core.FrmMain.MonitoringTabText = "Monitoring - detailled requests";
+                }
             }
             // For the monitoring session logged to file there is no in-memory data. A notice panel
             // replaces the grid and inspectors.

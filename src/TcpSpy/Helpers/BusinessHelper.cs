@@ -535,8 +535,8 @@ namespace Daldevel.TcpSpy.Helpers
 		}
 
 		/// <summary>
-		/// Reads until the server closes the connection, so a server holding a keep-alive
-		/// connection open blocks this call.
+		/// Reads until the server closes the connection, which the half-close after the request
+		/// asks a keep-alive server to do.
 		/// </summary>
 		public static string ReSubmit(string aRequest)
 		{

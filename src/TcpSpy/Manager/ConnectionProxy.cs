@@ -210,9 +210,10 @@ namespace Daldevel.TcpSpy.Manager
     
                     try
                     {
-                        // The chunk is forwarded before the next read is posted, so that a next chunk,
-                        // read on another thread, cannot overtake it. Both calls are attempted, and
-                        // the last failure is rethrown so the outer handlers close the connection.
+                        // The chunk is forwarded before the next read is posted, so that a next
+                        // chunk, read on another thread, cannot overtake it. Both calls are
+                        // attempted, and the last failure is rethrown so the outer handlers close
+                        // the connection.
                         lConnectionDetails.SendSocket.BeginSend(
                             lData, 0, lData.Length, 
                             SocketFlags.None, HandleSendCallback, lConnectionDetails.SendSocket);
@@ -287,8 +288,8 @@ namespace Daldevel.TcpSpy.Manager
 
                 if (lConnectionDetails.SendSocket.Available == 0 && lBytesRead == 0)
                 {
-                    // The server closed: the client's side is half-closed, so the client reads until
-                    // the end, and its own close ends the connection.
+                    // The server closed: the client's side is half-closed, so the client reads
+                    // until the end, and its own close ends the connection.
                     lConnectionDetails.ReceptionSocket.Shutdown(SocketShutdown.Send);
                     return;
                 }

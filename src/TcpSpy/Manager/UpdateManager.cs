@@ -64,19 +64,25 @@ namespace Daldevel.TcpSpy.Manager
         }
 
         /// <summary>
-        /// Retries every 200 ms while a file is locked (by a process that is ending, under Windows).
+        /// Copies aSource over aTarget, or deletes the folder aSource when aTarget is null. Retries
+        /// every 200 ms while a file is locked (by a process that is ending, under Windows).
         /// </summary>
-        private static void Retry(Action aAction, int aAttempts)
+        private static void Retry(string aSource, string aTarget, int aAttempts)
         {
             for (int i = 0; ; i++)
             {
                 try
                 {
-                    aAction();
+                    if (aTarget == null)
+                        Directory.Delete(aSource, true);
+                    else
+                        File.Copy(aSource, aTarget, true);
                     return;
                 }
-                catch (Exception e) when (i < aAttempts && (e is IOException || e is UnauthorizedAccessException))
+                catch (Exception e)
                 {
+                    if (i >= aAttempts || !(e is IOException || e is UnauthorizedAccessException))
+                        throw;
                     Thread.Sleep(200);
                 }
             }
@@ -129,7 +135,8 @@ namespace Daldevel.TcpSpy.Manager
                 {
                     lFile.Write(lBuffer, 0, lRead);
                     lFrmDownloadUpgrade.Position = lFile.Length;
-                    // Under Mono the form's Update() paints neither the label nor a newly shown form.
+                    // Under Mono the form's Update() paints neither the label nor a newly shown
+                    // form.
                     Application.DoEvents();
                 }
             }
@@ -149,8 +156,8 @@ namespace Daldevel.TcpSpy.Manager
         }
 
         /// <summary>
-        /// Runs from the Update folder. Under Mono files are not locked, so it first waits until the
-        /// old program has exited: then its standard input ends.
+        /// Runs from the Update folder. Under Mono files are not locked, so it first waits until
+        /// the old program has exited: then its standard input ends.
         /// </summary>
         public static void CompleteUpdate(string aTargetDirectory)
         {
@@ -164,7 +171,7 @@ namespace Daldevel.TcpSpy.Manager
 
                 string lTarget = Path.Combine(aTargetDirectory, lFile.Substring(ProgramDirectory.Length + 1));
                 Directory.CreateDirectory(Path.GetDirectoryName(lTarget));
-                Retry(() => File.Copy(lFile, lTarget, true), 100);
+                Retry(lFile, lTarget, 100);
             }
 
             StartProgram(Path.Combine(aTargetDirectory, lExeName), string.Empty);
@@ -175,7 +182,7 @@ namespace Daldevel.TcpSpy.Manager
             try
             {
                 if (Directory.Exists(UpdateDirectory))
-                    Retry(() => Directory.Delete(UpdateDirectory, true), 10);
+                    Retry(UpdateDirectory, null, 10);
             }
             catch (IOException) { }
             catch (UnauthorizedAccessException) { }

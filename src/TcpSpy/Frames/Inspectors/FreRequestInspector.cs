@@ -102,7 +102,8 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
 
             // Analyse is called before Requests is bound.
             aConnectionView.Analyse();
-            // Emptied first: Mono's grid keeps the old position on a list swap and fails on a shorter list.
+            // Emptied first: Mono's grid keeps the old position on a list swap and fails on a
+            // shorter list.
             bsRequestDetails.DataSource = null;
             bsRequestDetails.DataSource = aConnectionView.Requests;
         }
@@ -113,7 +114,8 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
             GuiHelper.LoadVisibleColumnsInMenuStrip(dvRequestDetails, mnuRequestDetailsColumns);
 
             // The data source is bound after the columns are configured from the options.
-            // Typed before binding: Mono's grid maps its columns to the item properties it sees then.
+            // Typed before binding: Mono's grid maps its columns to the item properties it sees
+            // then.
             bsRequestDetails.DataSource = typeof(RequestConnectionView);
             dvRequestDetails.DataSource = bsRequestDetails;
 
