@@ -88,9 +88,12 @@ namespace Daldevel.TcpSpy.Tests
             Ui.Run(() => Application.ThreadException += lHandler);
             try
             {
+                Forms.FrmConnection lDialog;
                 using (Serve(Description("99.0.0.0")))
+                {
                     Answer(() => Ui.Call(Ui.Main, "FrmMain_Shown", null, EventArgs.Empty), DialogResult.Yes);
-                Forms.FrmConnection lDialog = OptionsTests.WaitForForm<Forms.FrmConnection>();
+                    lDialog = OptionsTests.WaitForForm<Forms.FrmConnection>();
+                }
                 lDialog.Invoke(new Action(lDialog.Close));
                 Assert.Contains("404", lError.Message);
             }
