@@ -148,6 +148,21 @@ namespace Daldevel.TcpSpy.Tests
             }
         }
 
+        /// <summary>Ends the programs started from aProgram, then deletes that folder.</summary>
+        private static void RemoveProgram(string aProgram)
+        {
+            foreach (Process lProcess in Process.GetProcesses())
+                try
+                {
+                    if (File.ReadAllText("/proc/" + lProcess.Id + "/cmdline").Contains(aProgram))
+                        lProcess.Kill();
+                }
+                catch (Exception)
+                {
+                }
+            Directory.Delete(aProgram, true);
+        }
+
         /// <summary>Runs xdotool on the test's display and returns what it printed.</summary>
         private static string XDoTool(string aArguments)
         {
@@ -189,16 +204,7 @@ namespace Daldevel.TcpSpy.Tests
             }
             finally
             {
-                foreach (Process lProcess in Process.GetProcesses())
-                    try
-                    {
-                        if (File.ReadAllText("/proc/" + lProcess.Id + "/cmdline").Contains(lProgram))
-                            lProcess.Kill();
-                    }
-                    catch (Exception)
-                    {
-                    }
-                Directory.Delete(lProgram, true);
+                RemoveProgram(lProgram);
                 File.Delete(lProgram + ".zip");
             }
         }
@@ -235,16 +241,7 @@ namespace Daldevel.TcpSpy.Tests
             }
             finally
             {
-                foreach (Process lProcess in Process.GetProcesses())
-                    try
-                    {
-                        if (File.ReadAllText("/proc/" + lProcess.Id + "/cmdline").Contains(lProgram))
-                            lProcess.Kill();
-                    }
-                    catch (Exception)
-                    {
-                    }
-                Directory.Delete(lProgram, true);
+                RemoveProgram(lProgram);
             }
         }
     }
