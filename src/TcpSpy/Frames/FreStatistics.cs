@@ -48,13 +48,12 @@ namespace Daldevel.TcpSpy.Frames
 
 		#region Mouse handlers
 		/// <summary>
-		/// Updates the summary labels as well as the chart, and the details of each current group.
+		/// Updates the summary labels as well as the chart.
 		/// </summary>
 		private void butRefresh_Click(object sender, EventArgs e)
 		{
 			RefreshChart();
 			SetControlStates();
-			Clear();
 		}
 
 		private void cbChartType_SelectedIndexChanged(object sender, EventArgs e)
@@ -368,8 +367,6 @@ namespace Daldevel.TcpSpy.Frames
 		private void mnuExcludeFromStatistics_Click(object sender, EventArgs e)
 		{
 			CurrentSession.ExcludeConnectionView(CurrentConnectionView);
-			// A group left without calls leaves its grid: the details follow the row now current.
-			Clear();
 		}
 
 		private void mnuFlag_Click(object sender, EventArgs e)
@@ -393,7 +390,6 @@ namespace Daldevel.TcpSpy.Frames
 		private void mnuRemoveConnectionView_Click(object sender, EventArgs e)
 		{
 			CurrentSession.RemoveConnectionView(CurrentConnectionView);
-			Clear();
 		}
 		#endregion
 
@@ -411,6 +407,13 @@ namespace Daldevel.TcpSpy.Frames
 			GuiHelper.InitializeDataGridView(dvWebMethodInfoDetails);
 			GuiHelper.InitializeDataGridView(dvWebUrlInfos);
 			GuiHelper.InitializeDataGridView(dvWebUrlInfoDetails);
+
+			// A group left without calls leaves its grid, and Mono then raises no
+			// CurrentCellChanged for the row that becomes current: the details follow it all the
+			// same.
+			dvWebContentInfos.RowsRemoved += new DataGridViewRowsRemovedEventHandler(dvWebContentInfos_CurrentCellChanged);
+			dvWebMethodInfos.RowsRemoved += new DataGridViewRowsRemovedEventHandler(dvWebMethodInfos_CurrentCellChanged);
+			dvWebUrlInfos.RowsRemoved += new DataGridViewRowsRemovedEventHandler(dvWebUrlInfos_CurrentCellChanged);
 
 			cbChartGroup.SelectedIndex = 0;
 			cbChartType.SelectedIndex = 0;
