@@ -216,14 +216,16 @@ namespace Daldevel.TcpSpy.Tests
             ConnectionManager.ConnectionClosed += lCountClosed;
             try
             {
-                // A refused destination ends the client's connection at once, with one message.
+                // A refused destination ends the client's connection at once, with one message,
+                // and the relay takes the next client.
                 WithRelay(Ui.FreePort(), lPort =>
                 {
                     int lBefore = Ui.Run(() => Text(Ui.Field<FreMessages>(Ui.Main, "FreMessages"), "txtMessages").Length);
-                    using (TcpClient lClient = new TcpClient("127.0.0.1", lPort) { ReceiveTimeout = 5000 })
-                    {
-                        Assert.Equal(-1, lClient.GetStream().ReadByte());
-                    }
+                    for (int i = 0; i < 2; i++)
+                        using (TcpClient lClient = new TcpClient("127.0.0.1", lPort) { ReceiveTimeout = 5000 })
+                        {
+                            Assert.Equal(-1, lClient.GetStream().ReadByte());
+                        }
                     Thread.Sleep(300);
                     string lMessages = Ui.Run(() => Text(Ui.Field<FreMessages>(Ui.Main, "FreMessages"), "txtMessages").Substring(lBefore));
                     Assert.Contains("Error: Could not connect to [127.0.0.1:", lMessages);
@@ -377,6 +379,7 @@ namespace Daldevel.TcpSpy.Tests
         {
             Option lOptions = Ui.Run(() => Core.Options);
             KeepData lKeepData = lOptions.CurrentKeepData;
+            string lEncoding = lOptions.CurrentEncodingString;
             string lPost = "POST /a HTTP/1.1\r\nContent-Length: 3\r\n\r\n", lContinue = "HTTP/1.1 100 Continue\r\n\r\n";
             string lAnswer = "HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: 2\r\n\r\n", lGet = Get("/b");
             try
@@ -412,10 +415,26 @@ namespace Daldevel.TcpSpy.Tests
                     else
                         Assert.Equal(new[] { "", "", "" }, lKept);
                 }
+
+                // A header with a character of two bytes in UTF-8 ends at its last byte.
+                lOptions.CurrentEncodingString = "UTF8";
+                byte[] lFile = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Disposition: attachment; filename=\"caf\u00e9.txt\"\r\nContent-Length: 2\r\n\r\nok");
+                foreach (KeepData lKeep in new[] { KeepData.All, KeepData.Header })
+                {
+                    lOptions.CurrentKeepData = lKeep;
+                    ProfileSession lSession = new ProfileSession("utf8");
+                    Guid lId = Guid.NewGuid();
+                    ConnectionView lConnection = lSession.ConnectionOpenned(Status(lId));
+                    lSession.ConnectionStatusChanged(In(lId, lGet.Length, 0, lGet));
+                    lSession.ConnectionStatusChanged(new SentDataEventArgs("10.0.0.1", lId, lGet.Length, lFile.Length, lFile));
+                    lSession.ConnectionClosed(Status(lId));
+                    Assert.Equal(lKeep == KeepData.All ? "ok" : "", Encoding.UTF8.GetString(lConnection.Sent));
+                }
             }
             finally
             {
                 lOptions.CurrentKeepData = lKeepData;
+                lOptions.CurrentEncodingString = lEncoding;
             }
         }
 

@@ -7,6 +7,7 @@ using System.Data;
 using Daldevel.Utils;
 
 using Daldevel.TcpSpy.Helpers;
+using Daldevel.TcpSpy.Manager;
 
 namespace Daldevel.TcpSpy.Business
 {
@@ -38,8 +39,8 @@ namespace Daldevel.TcpSpy.Business
 		private ConnectionStatus fStatus;
 
 		/// <summary>
-		/// The header's character count is used as its byte offset. For example, a 120-character
-		/// header in 500 raw bytes leaves a 380-byte body starting at byte 120.
+		/// The header's byte count, in the encoding it was read with, is the body's offset. For
+		/// example, a 120-byte header in 500 raw bytes leaves a 380-byte body starting at byte 120.
 		/// </summary>
 		private void AnalyseReceivedData() {
 			List<byte[]> vData = this.ReceivedData;
@@ -52,7 +53,8 @@ namespace Daldevel.TcpSpy.Business
 				fReceived = vRawData;
 			}
 			else {
-				fReceived = BusinessHelper.SubByteArray(vRawData, fReceivedHttpHeader.Value.Length, vRawData.Length - fReceivedHttpHeader.Value.Length);
+				int vHeaderLength = Core.Options.CurrentEncoding.GetByteCount(fReceivedHttpHeader.Value);
+				fReceived = BusinessHelper.SubByteArray(vRawData, vHeaderLength, vRawData.Length - vHeaderLength);
 			}
 		}
 
@@ -66,7 +68,8 @@ namespace Daldevel.TcpSpy.Business
 				fSent = vRawData;
 			}
 			else {
-				fSent = BusinessHelper.SubByteArray(vRawData, fSentHttpHeader.Value.Length, vRawData.Length - fSentHttpHeader.Value.Length);
+				int vHeaderLength = Core.Options.CurrentEncoding.GetByteCount(fSentHttpHeader.Value);
+				fSent = BusinessHelper.SubByteArray(vRawData, vHeaderLength, vRawData.Length - vHeaderLength);
 			}
 		}
 

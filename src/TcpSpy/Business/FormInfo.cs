@@ -22,9 +22,10 @@ namespace Daldevel.TcpSpy.Business
             {
                 return;
             }
-            // Zero or negative size and negative coordinates count as never-saved or invalid data,
-            // so the form keeps its default placement.
-            if (this.Height <= 0 || this.Width <= 0 || this.LocationX < 0 || this.LocationY < 0)
+            // Zero or negative size counts as never-saved or invalid data, so the form keeps its
+            // default placement. Coordinates may be negative, on a screen left of or above the
+            // primary one.
+            if (this.Height <= 0 || this.Width <= 0)
             {
                 return;
             }
@@ -41,10 +42,13 @@ namespace Daldevel.TcpSpy.Business
             {
                 return;
             }
-            this.Height = aForm.Height;
-            this.Width = aForm.Width;
-            this.LocationX = aForm.Location.X;
-            this.LocationY = aForm.Location.Y;
+            // A maximized or minimized form is stored with its normal bounds, which it takes
+            // again when it is restored.
+            Rectangle lBounds = aForm.WindowState == FormWindowState.Normal ? aForm.Bounds : aForm.RestoreBounds;
+            this.Height = lBounds.Height;
+            this.Width = lBounds.Width;
+            this.LocationX = lBounds.X;
+            this.LocationY = lBounds.Y;
             // Stored as the int value of FormWindowState and cast back on load.
             this.WindowState = (int) aForm.WindowState;
         }

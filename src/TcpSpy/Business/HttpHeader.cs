@@ -116,7 +116,7 @@ namespace Daldevel.TcpSpy.Business
                 // Any other first line leaves every field at its reset value.
                 return;
             }
-            fHeaderLength = fValue.Length;
+            fHeaderLength = Core.Options.CurrentEncoding.GetByteCount(fValue);
 
             // Field names match by case-insensitive prefix. When a field repeats, the last one
             // wins.

@@ -108,7 +108,7 @@ namespace Daldevel.TcpSpy.Business
 
 			List<byte[]> lData = new List<byte[]>(aKept);
 			lData.Add(aData);
-			int lHeaderLength = HttpHeader.ExtractHeader(lData).Length;
+			int lHeaderLength = Core.Options.CurrentEncoding.GetByteCount(HttpHeader.ExtractHeader(lData));
 
 			return BusinessHelper.SubByteArray(aData, 0, Math.Max(0, (lHeaderLength > 0 ? lHeaderLength : 1024) - lKeptLength));
 		}

@@ -24,8 +24,9 @@ namespace Daldevel.TcpSpy.Manager
 				return;
 
 			// Only the folder is checked: a missing folder skips this entry with a message instead
-			// of an IO exception, while a missing file is created by AppendAllText.
-			if (Directory.Exists(Path.GetDirectoryName(Core.Options.OutputFileName)) == false)
+			// of an IO exception, while a missing file is created by AppendAllText. A bare file
+			// name lies in the current folder.
+			if (Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(Core.Options.OutputFileName))) == false)
 			{
 				Core.FrmMain.LogMessage(string.Format("Unable to log in file: [{0}]", Core.Options.OutputFileName));
 				return;

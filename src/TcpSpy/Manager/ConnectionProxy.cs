@@ -131,15 +131,32 @@ namespace Daldevel.TcpSpy.Manager
                 {
                     ConnectionManager.OnError(e);
                 }
+                AcceptNext(aAsyncResult.AsyncState);
             }
             catch (Exception e)
             {
                 ConnectionManager.CloseConnection(lConnectionDetails);
+                // ObjectDisposedException means Stop closed the listener: no accept follows.
                 if (!(e is ObjectDisposedException))
                 {
                     ConnectionManager.OnError(e);
+                    AcceptNext(aAsyncResult.AsyncState);
                 }
             }
+        }
+
+        /// <summary>
+        /// After a client that failed, the listener (aListener) goes on taking the next ones,
+        /// unless Stop has closed it meanwhile.
+        /// </summary>
+        private void AcceptNext(object aListener)
+        {
+            try
+            {
+                ((Socket)aListener).BeginAccept(HandleOpenCallBack, aListener);
+            }
+            catch (ObjectDisposedException)
+            { }
         }
 
         public void HandleReceivingCallBack(IAsyncResult aAsyncResult)
@@ -277,12 +294,16 @@ namespace Daldevel.TcpSpy.Manager
                 int lBytesRead = 0;
                 try
                 {
-                    // Here a failed read ends this direction's loop without closing the
-                    // connection.
                     lBytesRead = lConnectionDetails.SendSocket.EndReceive(aResult);
                 }
                 catch(Exception)
                 {
+                    // A failed read from the server ends the connection, unless it is closed
+                    // already: its sockets are then disposed, which fails this read.
+                    if (!lConnectionDetails.Closed)
+                    {
+                        ConnectionManager.CloseConnection(lConnectionDetails);
+                    }
                     return;
                 }                
 
@@ -371,12 +392,15 @@ namespace Daldevel.TcpSpy.Manager
         /// Drops every blank line and every line starting with "If-", such as If-None-Match, so the
         /// server cannot answer with a conditional response. One blank line is appended at the end,
         /// so "GET / HTTP/1.1\r\nIf-None-Match: x\r\n\r\n" becomes "GET / HTTP/1.1\r\n\r\n".
-        /// Only the header is filtered: a body after the first blank line follows unchanged.
+        /// Only the header is filtered: a body after the first blank line follows unchanged. A
+        /// chunk without that blank line holds only part of the header: no blank line is appended
+        /// and its last, unfinished line follows unchanged.
         /// </summary>
         static string RemoveHttpCache(string aStr)
         {
             int lBodyStart = aStr.IndexOf("\r\n\r\n");
-            string[] lStrs = (lBodyStart < 0 ? aStr : aStr.Substring(0, lBodyStart)).Replace("\r\n", "\n").Split('\n');
+            int lHeaderEnd = lBodyStart < 0 ? aStr.LastIndexOf('\n') + 1 : lBodyStart;
+            string[] lStrs = aStr.Substring(0, lHeaderEnd).Replace("\r\n", "\n").Split('\n');
             StringBuilder lSb = new StringBuilder();
             foreach (string lStr in lStrs)
             {
@@ -386,8 +410,11 @@ namespace Daldevel.TcpSpy.Manager
                     lSb.Append("\r\n");
                 }
             }
-            lSb.Append("\r\n");
-            return lBodyStart < 0 ? lSb.ToString() : lSb.ToString() + aStr.Substring(lBodyStart + 4);
+            if (lBodyStart >= 0)
+            {
+                lSb.Append("\r\n");
+            }
+            return lSb.ToString() + aStr.Substring(lBodyStart < 0 ? lHeaderEnd : lBodyStart + 4);
         }
 
         public string DestinationIP
