@@ -28,11 +28,14 @@ namespace Daldevel.TcpSpy.Tests
             FrmOption lDialog = WaitForForm<FrmOption>();
             try
             {
-                Click(lDialog, "/no/such/folder/x.log");
-                Form lMessage = WaitForForm<Form>(f => f.Text == "TCP Spy .Net" && !(f is FrmBase));
-                lMessage.Invoke(new Action(lMessage.Close));
-                // The click has returned once the dialog answers again.
-                Assert.True((bool)lDialog.Invoke(new Func<bool>(() => lDialog.Visible)), "the dialog stays open");
+                foreach (string lWrong in new[] { "/no/such/folder/x.log", "" })
+                {
+                    Click(lDialog, lWrong);
+                    Form lMessage = WaitForForm<Form>(f => f.Text == "TCP Spy .Net" && !(f is FrmBase));
+                    lMessage.Invoke(new Action(lMessage.Close));
+                    // The click has returned once the dialog answers again.
+                    Assert.True((bool)lDialog.Invoke(new Func<bool>(() => lDialog.Visible)), "the dialog stays open");
+                }
                 Assert.Equal(lFile, lOptions.OutputFileName);
 
                 lDialog.Invoke(new Action(() =>

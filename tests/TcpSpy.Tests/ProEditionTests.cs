@@ -162,6 +162,8 @@ namespace Daldevel.TcpSpy.Tests
             Run(() =>
             {
                 ProfileSession lSession = Core.MonitoringSession;
+                // Fed once before, so that no call waits for the JIT: each takes 0 ms.
+                CaptureSample(new ProfileSession());
                 lConnections = CaptureSample(lSession);
                 // Shown on an empty session first, as at start, then on the captured one.
                 lFrame = new FreStatistics();
@@ -181,6 +183,9 @@ namespace Daldevel.TcpSpy.Tests
                 int lSlice = Array.IndexOf(lChart.Texts, "text/xml");
                 Assert.Equal(new[] { 2m, 1m }, new[] { lChart.Values[lSlice], lChart.Values[Array.IndexOf(lChart.Texts, "image/png")] });
                 Assert.StartsWith("text/xml - 2 calls (", lChart.ToolTips[lSlice]);
+                // The chart of durations, where every call took 0 ms.
+                Ui.Field<ComboBox>(lFrame, "cbChartGroup").SelectedIndex = 0;
+                Assert.StartsWith("text/xml - ", lChart.ToolTips[Array.IndexOf(lChart.Texts, "text/xml")]);
                 // The calls of text/xml: each row shows its call, and the menus act on it (A.8).
                 DataGridView lMaster = Ui.Field<DataGridView>(lFrame, "dvWebContentInfos"), lDetails = Ui.Field<DataGridView>(lFrame, "dvWebContentInfoDetails");
                 lMaster.CurrentCell = lMaster.Rows.Cast<DataGridViewRow>().First(r => ((StatInfo)r.DataBoundItem).StatName == "text/xml").Cells[0];
@@ -343,6 +348,9 @@ namespace Daldevel.TcpSpy.Tests
                     Assert.Equal(new object[] { Core.MonitoringSession, lCaptured, true }, new object[] { lMain.FreInspectors.CurrentSession, Core.Sessions.Last(), lCaptured.Modified });
                     lTabs.SelectedIndex = lTabs.TabCount - 1;
                 });
+                // Closed unsaved, it asks for a file: cancelled, the session stays open and modified.
+                Close(OpenDialog<FrmSession>(() => Ui.Call(lMain, "mnuCloseSession_Click", null, EventArgs.Empty), out lOpening), "butCancel", lOpening);
+                Ui.Run(() => Assert.Equal(new object[] { lCaptured, true }, new object[] { Core.Sessions.Last(), lCaptured.Modified }));
                 // Save as: a file name is required, then the session is written there.
                 FrmSession lDialog = OpenDialog<FrmSession>(() => Ui.Call(lMain, "mnuSaveSessionAs_Click", null, EventArgs.Empty), out lOpening);
                 SetTexts(lDialog, "txtName", "Saved session", "txtFileName", " ");
@@ -495,6 +503,10 @@ namespace Daldevel.TcpSpy.Tests
                 Assert.Equal(new[] { "<root>", "<item>zipped</item>", "</root>" }, Lines(Ui.Field<RichTextBox>(lXml, "txtSent").Text).Skip(1));
                 lXml.LoadConnectionView(lImage);
                 Assert.Equal("No Xml available", Ui.Field<RichTextBox>(lXml, "txtSent").Text);
+                // Malformed XML is told in its own pane.
+                lXml.LoadConnectionView(Capture(lSession, false, Http("POST /svc HTTP/1.1\r\nContent-Length: {0}\r\n\r\n{1}", "<?xml version=\"1.0\"?><q>"), Join("HTTP/1.1 200 OK\r\n\r\n", B(Xml))));
+                Assert.Equal("Xml is not valid", Ui.Field<RichTextBox>(lXml, "txtReceived").Text);
+                Assert.Equal(new[] { "<root>", "<item>zipped</item>", "</root>" }, Lines(Ui.Field<RichTextBox>(lXml, "txtSent").Text).Skip(1));
                 lPicture.LoadConnectionView(lImage);
                 Assert.Equal(new Size(4, 3), Ui.Field<PictureBox>(lPicture, "pictureBox").Image.Size);
                 Assert.False(Ui.Field<Label>(lPicture, "lblImage").Visible);
@@ -508,6 +520,10 @@ namespace Daldevel.TcpSpy.Tests
                 lDecompressed.LoadConnectionView(lGzip);
                 Assert.Equal(new[] { "Data not available, check your options" }, new[] { Ui.Field<TextBox>(lHex, "txtSent").Text,
                     Ui.Field<RichTextBox>(lXml, "txtSent").Text, Ui.Field<TextBox>(lDecompressed, "txtSent").Text }.Distinct());
+                lPicture.LoadConnectionView(lImage);
+                lPicture.LoadConnectionView(lGzip);
+                Assert.Null(Ui.Field<PictureBox>(lPicture, "pictureBox").Image);
+                Assert.True(Ui.Field<Label>(lPicture, "lblImage").Visible);
             }, () =>
             {
                 Core.Options.HexSize = lHexSize;

@@ -75,12 +75,17 @@ namespace Daldevel.TcpSpy.Tests
         }
 
         [Fact]
-        public void CheckForNewVersionOffersTheNewerVersionAndSaysUpToDateWhenNothingIsServed()
+        public void CheckForNewVersionOffersTheNewerVersionSaysUpToDateAndReportsAnUnreachableServer()
         {
             ToolStripMenuItem lMenu = Ui.Run(() => Ui.Field<ToolStripMenuItem>(Ui.Main, "mnuCheckForNewVersion"));
             using (Serve(Description("99.0.0.0")))
                 Assert.StartsWith("A new version (99.0.0.0) is available", Answer(lMenu.PerformClick, DialogResult.No));
-            Assert.Equal("Your current version is up to date!", Answer(lMenu.PerformClick, DialogResult.OK));
+            using (Serve(Description(typeof(Core).Assembly.GetName().Version.ToString())))
+                Assert.Equal("Your current version is up to date!", Answer(lMenu.PerformClick, DialogResult.OK));
+            // Nothing served: the failure goes on to the error handler, not told as up to date.
+            IAsyncResult lCheck = Ui.Main.BeginInvoke(new Action(lMenu.PerformClick));
+            Ui.WaitFor(() => lCheck.IsCompleted, "the check's error");
+            Assert.IsType<WebException>(Record.Exception(() => Ui.Main.EndInvoke(lCheck)).InnerException);
 
             // At start, a download that fails reaches the error handler, then the connection dialog opens.
             Exception lError = null;

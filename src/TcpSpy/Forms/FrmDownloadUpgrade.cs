@@ -111,6 +111,11 @@ namespace Daldevel.TcpSpy.Forms
             set
             {
                 fLength = value;
+                // A shorter length caps the position again, as the Position setter does.
+                if (fPosition > fLength)
+                {
+                    fPosition = fLength;
+                }
                 SetControlStates();
             }
         }

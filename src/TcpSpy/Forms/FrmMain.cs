@@ -1416,8 +1416,8 @@ namespace Daldevel.TcpSpy.Forms
         {
             Version updateAvailable = null;
 
-            // Any failure while checking leaves updateAvailable null, so it is handled the same as
-            // "no update".
+            // In silent mode a failure while checking leaves updateAvailable null, so it is handled
+            // the same as "no update". Asked for, the failure goes on to the error handler.
             try
             {
                 using (new WaitCursor())
@@ -1425,7 +1425,11 @@ namespace Daldevel.TcpSpy.Forms
                     updateAvailable = Manager.UpdateManager.CheckForUpdate();
                 }
             }
-            catch { }
+            catch
+            {
+                if (!aSilent)
+                    throw;
+            }
 
             if (updateAvailable == null)
             {
@@ -1461,15 +1465,16 @@ namespace Daldevel.TcpSpy.Forms
 
         /// <summary>
         /// The monitoring session is never closed; the method returns false for it. A modified
-        /// session goes through SaveSession first, which may open the save dialog.
+        /// session goes through SaveSession first, which may open the save dialog: cancelled, the
+        /// session stays open and the method returns false.
         /// </summary>
         private Boolean CloseSession(ProfileSession aProfileSession)
         {
             if (aProfileSession == Manager.Core.MonitoringSession)
                 return false;
 
-            if (aProfileSession.Modified)
-                SaveSession(aProfileSession);
+            if (aProfileSession.Modified && !SaveSession(aProfileSession))
+                return false;
 
             Manager.Core.CloseSession(aProfileSession);
 
@@ -1880,8 +1885,9 @@ namespace Daldevel.TcpSpy.Forms
 
         private void mnuExit_Click(object sender, EventArgs e)
         {
+            // Called directly: the Stop button is disabled while paused and for a web site.
             if (Manager.Core.ServerState != ServerState.Stopped)
-                butStop.PerformClick();
+                mnuStop_Click(null, EventArgs.Empty);
 
             // Close, not Application.Exit: under Mono Exit skips FormClosed, where the options are
             // saved.
@@ -2154,15 +2160,14 @@ namespace Daldevel.TcpSpy.Forms
 
         private Boolean SaveSession(ProfileSession aProfileSession)
         {
-            // Modified is cleared before the file name is checked.
-            aProfileSession.Modified = false;
-
             // SaveSessionAs calls back into this method after OK. FrmSession must set FileName on
             // OK, or the dialog opens again.
             if (String.IsNullOrEmpty(aProfileSession.FileName))
                 return SaveSessionAs(aProfileSession);
 
             SerializationUtils.SaveObjectToFile(aProfileSession.FileName, aProfileSession);
+            // Modified is cleared once the session is written, so a cancelled save keeps it.
+            aProfileSession.Modified = false;
 
             return true;
         }

@@ -440,8 +440,17 @@ namespace Daldevel.TcpSpy.Forms
 
         private void butOK_Click(object sender, EventArgs e)
         {
-            String path = Path.GetDirectoryName(txtOutputFileName.Text);
-            if (String.IsNullOrEmpty(txtOutputFileName.Text) ||
+            String path = null;
+            try
+            {
+                path = Path.GetDirectoryName(txtOutputFileName.Text);
+            }
+            catch (ArgumentException)
+            {
+                // An empty name, or one with characters a path can't hold, has no folder: path
+                // stays null and the name is refused below.
+            }
+            if (String.IsNullOrEmpty(txtOutputFileName.Text) || path == null ||
                 (!String.IsNullOrEmpty(path) && !Directory.Exists(path)))
             {
                 GuiHelper.ShowValidationMessage("Invalid log filename directory!");

@@ -58,7 +58,7 @@ namespace Daldevel.TcpSpy.Frames
             ConnectionView lConnectionView = CurrentConnectionView;
             // Marker rows are only separators. Flag, exclude, include, save and resend are
             // disabled for them, but they can still be removed.
-            bool lProfileConnection = lConnectionView != null && !(lConnectionView is MarkerConnectionView);
+            bool lProfileConnection = lConnectionView != null && !(lConnectionView is MarkerConnectionView) && !(lConnectionView is MarkerRequestConnectionView);
             mnuRemoveConnectionView.Enabled = lConnectionView != null;
             mnuIncludeInStatistics.Enabled = lProfileConnection && lConnectionView.Excluded;
             mnuExcludeFromStatistics.Enabled = lProfileConnection && !lConnectionView.Excluded;

@@ -311,8 +311,9 @@ namespace Daldevel.TcpSpy.Frames
 			}
 
 			// Dividing by 100 here turns each value/total below straight into a percentage. For
-			// example, a total of 2000 becomes 20, so a slice of 500 shows 25.00 %.
-			total = total / 100;
+			// example, a total of 2000 becomes 20, so a slice of 500 shows 25.00 %. When every
+			// value is 0, each slice shows 0.00 %.
+			total = total == 0 ? 1 : total / 100;
 
 			for (int i = 0; i < maxChart; i++)
 			{

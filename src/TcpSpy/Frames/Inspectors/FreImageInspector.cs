@@ -110,6 +110,16 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
         {
             base.LoadConnectionView(aConnectionView);
 
+            // The previous picture goes first, so a connection without one shows the label, and
+            // its bitmap is released.
+            Image lPreviousImage = pictureBox.Image;
+            pictureBox.Image = null;
+            lblImage.Visible = true;
+            if (lPreviousImage != null)
+            {
+                lPreviousImage.Dispose();
+            }
+
             if (aConnectionView == null)
             {
                 return;
@@ -151,6 +161,11 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
         public override void LoadOptions()
         {
             pictureBox.SizeMode = Core.Options.ImageSizeMode;
+            // AutoSize scrolls only with the box undocked, as its menu item sets it.
+            if (pictureBox.SizeMode == PictureBoxSizeMode.AutoSize)
+            {
+                mnuAutosize_Click(null, EventArgs.Empty);
+            }
         }
 
         public override void SaveOptions()

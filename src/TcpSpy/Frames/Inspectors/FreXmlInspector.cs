@@ -138,7 +138,15 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
                 // Only text that opens with an XML declaration, in any case, is treated as XML.
                 if (sXml.StartsWith("<?xml", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    txtReceived.Text = BusinessHelper.FormatXml(sXml);
+                    // Malformed XML here is told in this pane, and the sent data is still shown.
+                    try
+                    {
+                        txtReceived.Text = BusinessHelper.FormatXml(sXml);
+                    }
+                    catch
+                    {
+                        txtReceived.Text = "Xml is not valid";
+                    }
                 }
                 else
                 {
