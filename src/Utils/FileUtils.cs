@@ -25,16 +25,14 @@ namespace Daldevel.Utils
             {
                 try
                 {
-                    // Attributes are reset to Archive, which clears read-only, unless both lists
-                    // are non-empty and the name is excluded and not included.
+                    // Attributes are reset to Archive, which clears read-only, and the file is
+                    // deleted, unless both lists are non-empty and the name is excluded and not
+                    // included.
                     if (aExcludingFiles == null || aIncludingFiles == null || aExcludingFiles.Length == 0 || aIncludingFiles.Length == 0 || (Array.IndexOf(aExcludingFiles, Path.GetFileName(lFileName)) < 0) || (Array.IndexOf(aIncludingFiles, Path.GetFileName(lFileName)) > -1))
                     {
                         File.SetAttributes(lFileName, FileAttributes.Archive);
+                        File.Delete(lFileName);
                     }
-
-                    // This runs for every file whatever the lists say. A read-only file whose
-                    // attributes were left alone fails here and goes to the catch.
-                    File.Delete(lFileName);
                 }
                 catch (Exception)
                 {
@@ -55,8 +53,11 @@ namespace Daldevel.Utils
                     if (Directory.Exists(lFolderPath))
                     {
                         // A child folder is removed only when aDeleteSubDirectories is set, and
-                        // deeper levels always recurse. The child's return value is ignored.
-                        DeleteDirectory(lFolderPath, aDeleteSubDirectories, true, aDeleteSubDirectories, aThrowError, aExcludingFiles, aIncludingFiles);
+                        // deeper levels always recurse. A child that fails makes this call fail.
+                        if (!DeleteDirectory(lFolderPath, aDeleteSubDirectories, true, aDeleteSubDirectories, aThrowError, aExcludingFiles, aIncludingFiles))
+                        {
+                            return false;
+                        }
                     }
                 }
             }

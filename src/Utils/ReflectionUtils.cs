@@ -38,7 +38,7 @@ namespace Daldevel.Utils
 
             if (lFieldInfo == null)
             {
-                throw new ArgumentNullException(String.Format("Field '{0}' does not exist in type '{1}'", aFieldName, lType.Name));
+                throw new ArgumentException(String.Format("Field '{0}' does not exist in type '{1}'", aFieldName, lType.Name));
             }
 
             return lFieldInfo.GetValue(aValue);

@@ -33,7 +33,10 @@ namespace Daldevel.Utils
             {
                 // Passing -1 for both sizes asks Windows to trim the working set. Pages are
                 // written out, not freed, and fault back in when used again.
-                NativeMethods.SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
+                using (Process lProcess = Process.GetCurrentProcess())
+                {
+                    NativeMethods.SetProcessWorkingSetSize(lProcess.Handle, -1, -1);
+                }
             }
         }
 

@@ -175,7 +175,7 @@ namespace Daldevel.Utils
             {
                 NativeMethods.SendMessage(aTreeView.Handle, NativeMethods.WM_VSCROLL, (IntPtr)NativeMethods.SB_LINEDOWN, 0);
             }
-            else if (lDropPoint.Y < (aTreeView.Top + 10))
+            else if (lDropPoint.Y < 10)
             {
                 NativeMethods.SendMessage(aTreeView.Handle, NativeMethods.WM_VSCROLL, (IntPtr)NativeMethods.SB_LINEUP, 0);
             }

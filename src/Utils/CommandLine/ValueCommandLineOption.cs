@@ -35,8 +35,7 @@ namespace Daldevel.Utils.CommandLine
         }
        
         /// <summary>
-        /// Unlike IsSwitch, this match is case-sensitive. An argument accepted by IsSwitch in a
-        /// different case returns false here and stores nothing.
+        /// As in IsSwitch, the switch matches ignoring case.
         /// </summary>
         public override bool Process(string aParam)
         {
@@ -47,7 +46,7 @@ namespace Daldevel.Utils.CommandLine
             for (int i = 0; i < Switchs.Length; i++)
             {
                 string lSwitch = Switchs[i];
-                if (aParam.StartsWith(lSwitch))
+                if (aParam.StartsWith(lSwitch, StringComparison.InvariantCultureIgnoreCase))
                 {
                     // Substring never returns null, so the first matching switch in Switchs wins,
                     // even with an empty value. A shorter prefix listed first hides a longer one.
