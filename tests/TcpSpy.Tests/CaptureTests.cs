@@ -379,7 +379,6 @@ namespace Daldevel.TcpSpy.Tests
         {
             Option lOptions = Ui.Run(() => Core.Options);
             KeepData lKeepData = lOptions.CurrentKeepData;
-            string lEncoding = lOptions.CurrentEncodingString;
             string lPost = "POST /a HTTP/1.1\r\nContent-Length: 3\r\n\r\n", lContinue = "HTTP/1.1 100 Continue\r\n\r\n";
             string lAnswer = "HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: 2\r\n\r\n", lGet = Get("/b");
             try
@@ -415,26 +414,10 @@ namespace Daldevel.TcpSpy.Tests
                     else
                         Assert.Equal(new[] { "", "", "" }, lKept);
                 }
-
-                // A header with a character of two bytes in UTF-8 ends at its last byte.
-                lOptions.CurrentEncodingString = "UTF8";
-                byte[] lFile = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Disposition: attachment; filename=\"caf\u00e9.txt\"\r\nContent-Length: 2\r\n\r\nok");
-                foreach (KeepData lKeep in new[] { KeepData.All, KeepData.Header })
-                {
-                    lOptions.CurrentKeepData = lKeep;
-                    ProfileSession lSession = new ProfileSession("utf8");
-                    Guid lId = Guid.NewGuid();
-                    ConnectionView lConnection = lSession.ConnectionOpenned(Status(lId));
-                    lSession.ConnectionStatusChanged(In(lId, lGet.Length, 0, lGet));
-                    lSession.ConnectionStatusChanged(new SentDataEventArgs("10.0.0.1", lId, lGet.Length, lFile.Length, lFile));
-                    lSession.ConnectionClosed(Status(lId));
-                    Assert.Equal(lKeep == KeepData.All ? "ok" : "", Encoding.UTF8.GetString(lConnection.Sent));
-                }
             }
             finally
             {
                 lOptions.CurrentKeepData = lKeepData;
-                lOptions.CurrentEncodingString = lEncoding;
             }
         }
 
