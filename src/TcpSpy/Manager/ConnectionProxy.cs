@@ -118,9 +118,6 @@ namespace Daldevel.TcpSpy.Manager
                 {
                     ConnectionManager.CloseConnection(lConnectionDetails);
                 }
-                // Posts the next accept so the listener keeps taking clients, passing the
-                // listening socket on as state again.
-                ConnectionManager.StaticSocket.BeginAccept(HandleOpenCallBack, aAsyncResult.AsyncState);
             }
             catch (SocketException e)
             {
@@ -131,32 +128,31 @@ namespace Daldevel.TcpSpy.Manager
                 {
                     ConnectionManager.OnError(e);
                 }
-                AcceptNext(aAsyncResult.AsyncState);
             }
             catch (Exception e)
             {
                 ConnectionManager.CloseConnection(lConnectionDetails);
-                // ObjectDisposedException means Stop closed the listener: no accept follows.
                 if (!(e is ObjectDisposedException))
                 {
                     ConnectionManager.OnError(e);
-                    AcceptNext(aAsyncResult.AsyncState);
                 }
             }
-        }
-
-        /// <summary>
-        /// After a client that failed, the listener (aListener) goes on taking the next ones,
-        /// unless Stop has closed it meanwhile.
-        /// </summary>
-        private void AcceptNext(object aListener)
-        {
-            try
+            finally
             {
-                ((Socket)aListener).BeginAccept(HandleOpenCallBack, aListener);
+                // Whatever became of this client, the next accept is posted so the listener keeps
+                // taking clients, passing the listening socket on as state again. Once Stop has
+                // closed it, none follows.
+                try
+                {
+                    ((Socket)aAsyncResult.AsyncState).BeginAccept(HandleOpenCallBack, aAsyncResult.AsyncState);
+                }
+                catch (ObjectDisposedException)
+                { }
+                catch (SocketException e)
+                {
+                    ConnectionManager.OnError(e);
+                }
             }
-            catch (ObjectDisposedException)
-            { }
         }
 
         public void HandleReceivingCallBack(IAsyncResult aAsyncResult)

@@ -138,8 +138,6 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
             {
                 if (aConnectionView.WebContentType.IndexOf("image", StringComparison.InvariantCultureIgnoreCase) < 0)
                 {
-                    pictureBox.Image = null;
-                    lblImage.Visible = true;
                     return;
                 }
 
@@ -153,8 +151,7 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
             }
             catch
             {
-                pictureBox.Image = null;
-                lblImage.Visible = true;
+                // Bytes that make no picture leave the box empty and the label shown.
             }
         }
 
