@@ -10,50 +10,50 @@ namespace Daldevel.Utils
 	{
 		public static T[] AddRangeToArray<T>(T[] aArray, T[] aObjects)
 		{
-			List<T> aList;
+			List<T> lList;
 			if (aArray == null)
 			{
-				aList = new List<T>();
+				lList = new List<T>();
 			}
 			else
 			{
-				aList = new List<T>(aArray);
+				lList = new List<T>(aArray);
 			}
 
-			aList.AddRange(aObjects);
-			return aList.ToArray();
+			lList.AddRange(aObjects);
+			return lList.ToArray();
 		}
 
 		public static T[] AddToArray<T>(T[] aArray, T aObject)
 		{
-			List<T> aList;
+			List<T> lList;
 			if (aArray == null)
 			{
-				aList = new List<T>();
+				lList = new List<T>();
 			}
 			else
 			{
-				aList = new List<T>(aArray);
+				lList = new List<T>(aArray);
 			}
 
-			aList.Add(aObject);
-			return aList.ToArray();
+			lList.Add(aObject);
+			return lList.ToArray();
 		}
 
 		public static T[] AddAtBeginingToArray<T>(T[] aArray, T aObject)
 		{
-			List<T> aList;
+			List<T> lList;
 			if (aArray == null)
 			{
-				aList = new List<T>();
+				lList = new List<T>();
 			}
 			else
 			{
-				aList = new List<T>(aArray);
+				lList = new List<T>(aArray);
 			}
 
-			aList.Insert(0, aObject);
-			return aList.ToArray();
+			lList.Insert(0, aObject);
+			return lList.ToArray();
 		}
 
 		/// <summary>
@@ -66,10 +66,10 @@ namespace Daldevel.Utils
 				return aArray;
 			}
 
-			List<T> aList = new List<T>(aArray);
-			aList.Remove(aObject);
+			List<T> lList = new List<T>(aArray);
+			lList.Remove(aObject);
 
-			return aList.ToArray();
+			return lList.ToArray();
 		}
 	}
 }

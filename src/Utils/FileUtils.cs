@@ -82,14 +82,12 @@ namespace Daldevel.Utils
                 return false;
             }
 
-            FileInfo lFileInfo = new FileInfo(aFileName);
-            return (lFileInfo.Length > 0);
+            return (new FileInfo(aFileName).Length > 0);
         }
 
         public static bool FileIsReadOnly(string aFileName)
         {
-            FileInfo lFileInfo = new FileInfo(aFileName);
-            return lFileInfo.IsReadOnly;
+            return new FileInfo(aFileName).IsReadOnly;
         }
 
         public static string GetRelativePath(string aFilePath)
@@ -114,35 +112,35 @@ namespace Daldevel.Utils
             }
 
             // Repair input
-            string sPathA = Path.GetFullPath(aRootPath).Trim(Path.DirectorySeparatorChar);
-            string[] ptrPathA = sPathA.Split(Path.DirectorySeparatorChar);
-            string sPathB = Path.GetFullPath(aFilePath).Trim(Path.DirectorySeparatorChar);
-            string[] ptrPathB = sPathB.Split(Path.DirectorySeparatorChar);
+            string lRootPath = Path.GetFullPath(aRootPath).Trim(Path.DirectorySeparatorChar);
+            string[] lRootParts = lRootPath.Split(Path.DirectorySeparatorChar);
+            string lFilePath = Path.GetFullPath(aFilePath).Trim(Path.DirectorySeparatorChar);
+            string[] lFileParts = lFilePath.Split(Path.DirectorySeparatorChar);
 
-            int iExactLength = 0;
-            for (int i = 0; i < Math.Min(ptrPathA.Length, ptrPathB.Length); i++)
+            int lCommonCount = 0;
+            for (int i = 0; i < Math.Min(lRootParts.Length, lFileParts.Length); i++)
             {
                 // Segments are compared ignoring case, as Windows treats file names.
-                if (!ptrPathA[i].Equals(ptrPathB[i], StringComparison.InvariantCultureIgnoreCase))
+                if (!lRootParts[i].Equals(lFileParts[i], StringComparison.InvariantCultureIgnoreCase))
                 {
                     break;
                 }
 
-                iExactLength++;
+                lCommonCount++;
             }
 
             // With no common first segment, such as different drives, the input comes back
             // unchanged.
-            if (iExactLength == 0)
+            if (lCommonCount == 0)
             {
                 return aFilePath;
             }
 
             StringBuilder lBuf = new StringBuilder();
 
-            for (int i = iExactLength; i < ptrPathA.Length; i++)
+            for (int i = lCommonCount; i < lRootParts.Length; i++)
             {
-                if (i > iExactLength)
+                if (i > lCommonCount)
                 {
                     lBuf.Append(Path.DirectorySeparatorChar);
                 }
@@ -156,10 +154,10 @@ namespace Daldevel.Utils
                 lBuf.Append(".");
             }
 
-            for (int i = iExactLength; i < ptrPathB.Length; i++)
+            for (int i = lCommonCount; i < lFileParts.Length; i++)
             {
                 lBuf.Append(Path.DirectorySeparatorChar);
-                lBuf.Append(ptrPathB[i]);
+                lBuf.Append(lFileParts[i]);
             }
 
             return lBuf.ToString();

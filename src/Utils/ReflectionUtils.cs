@@ -14,8 +14,7 @@ namespace Daldevel.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetCurrentMethodName()
         {
-            StackTrace st = new StackTrace();
-            return st.GetFrame(1).GetMethod().Name;
+            return new StackTrace().GetFrame(1).GetMethod().Name;
         }
 
         public static object ReadFieldValue(Object aValue, string aFieldName)

@@ -28,10 +28,10 @@ namespace Daldevel.Utils
 				return null;
 			}
 
-			XmlSerializer aSerializer = new XmlSerializer(aType);
-			using (FileStream aStream = new FileStream(aFileName, FileMode.Open, FileAccess.Read))
+			XmlSerializer lSerializer = new XmlSerializer(aType);
+			using (FileStream lStream = new FileStream(aFileName, FileMode.Open, FileAccess.Read))
 			{
-				return aSerializer.Deserialize(aStream);
+				return lSerializer.Deserialize(lStream);
 			}
 		}
 
@@ -47,10 +47,10 @@ namespace Daldevel.Utils
 				return null;
 			}
 
-			XmlSerializer aSerializer = new XmlSerializer(aType);
-			using (MemoryStream aStream = new MemoryStream(Encoding.UTF8.GetBytes(aString)))
+			XmlSerializer lSerializer = new XmlSerializer(aType);
+			using (MemoryStream lStream = new MemoryStream(Encoding.UTF8.GetBytes(aString)))
 			{
-				return aSerializer.Deserialize(aStream);
+				return lSerializer.Deserialize(lStream);
 			}
 		}
 
@@ -66,16 +66,16 @@ namespace Daldevel.Utils
 				throw new ArgumentNullException("aFileName");
 			}
 
-			XmlSerializer aSerializer = new XmlSerializer(aValue.GetType());
+			XmlSerializer lSerializer = new XmlSerializer(aValue.GetType());
 
 			// The empty namespace set is built but not passed to Serialize, so the default xsi and
 			// xsd declarations are still written.
-			XmlSerializerNamespaces aNamespace = new XmlSerializerNamespaces();
-			aNamespace.Add("", "");
+			XmlSerializerNamespaces lNamespaces = new XmlSerializerNamespaces();
+			lNamespaces.Add("", "");
 
-			using (FileStream aStream = new FileStream(aFileName, FileMode.Create, FileAccess.Write))
+			using (FileStream lStream = new FileStream(aFileName, FileMode.Create, FileAccess.Write))
 			{
-				aSerializer.Serialize(aStream, aValue);
+				lSerializer.Serialize(lStream, aValue);
 			}
 		}
 
@@ -86,16 +86,16 @@ namespace Daldevel.Utils
 				throw new ArgumentNullException("aValue");
 			}
 
-			XmlSerializer aSerializer = new XmlSerializer(aValue.GetType());
+			XmlSerializer lSerializer = new XmlSerializer(aValue.GetType());
 
-			XmlSerializerNamespaces aNamespace = new XmlSerializerNamespaces();
-			aNamespace.Add("", "");
+			XmlSerializerNamespaces lNamespaces = new XmlSerializerNamespaces();
+			lNamespaces.Add("", "");
 
-			using (MemoryStream aStream = new MemoryStream())
+			using (MemoryStream lStream = new MemoryStream())
 			{
-				aSerializer.Serialize(aStream, aValue);
+				lSerializer.Serialize(lStream, aValue);
 
-				return Encoding.UTF8.GetString(aStream.ToArray());
+				return Encoding.UTF8.GetString(lStream.ToArray());
 			}
 		}
 	}

@@ -54,8 +54,8 @@ namespace Daldevel.Utils
             List<string> versions = new List<string>();
             foreach (DirectoryInfo dirFramework in frameworkDirs)
             {
-                FileInfo[] temp = dirFramework.GetFiles("aspnet_regiis.exe");
-                if (temp != null && temp.Length == 1)
+                FileInfo[] regIisFiles = dirFramework.GetFiles("aspnet_regiis.exe");
+                if (regIisFiles != null && regIisFiles.Length == 1)
                     versions.Add(dirFramework.Name);
             }
             return versions.ToArray();

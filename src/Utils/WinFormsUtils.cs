@@ -80,8 +80,8 @@ namespace Daldevel.Utils
 
         public static Icon ExtractIcon(string aFile, bool aLarge)
         {
-            IntPtr[] lIconSmall = new IntPtr[1] { IntPtr.Zero };
-            IntPtr[] lIconLarge = new IntPtr[1] { IntPtr.Zero };
+            IntPtr[] lIconOther = new IntPtr[1] { IntPtr.Zero };
+            IntPtr[] lIconRequested = new IntPtr[1] { IntPtr.Zero };
 
             try
             {
@@ -89,21 +89,20 @@ namespace Daldevel.Utils
 
                 if (aLarge)
                 {
-                    // ExtractIconEx takes the large-icon array first. When aLarge is false the
-                    // arrays are swapped, so lIconLarge always holds the requested size.
-                    lResult = NativeMethods.ExtractIconEx(aFile, 0, lIconLarge, lIconSmall, 1);
+                    // ExtractIconEx takes the large-icon array first, so lIconRequested is passed
+                    // first only when the large icon is asked for.
+                    lResult = NativeMethods.ExtractIconEx(aFile, 0, lIconRequested, lIconOther, 1);
                 }
                 else
                 {
-                    lResult = NativeMethods.ExtractIconEx(aFile, 0, lIconSmall, lIconLarge, 1);
+                    lResult = NativeMethods.ExtractIconEx(aFile, 0, lIconOther, lIconRequested, 1);
                 }
 
-                if ((lResult > 0) && (lIconLarge[0] != IntPtr.Zero))
+                if ((lResult > 0) && (lIconRequested[0] != IntPtr.Zero))
                 {
                     // Icon.FromHandle does not own the handle and the finally block destroys it,
                     // so the caller gets a clone.
-                    Icon lIcon = (Icon)Icon.FromHandle(lIconLarge[0]).Clone();
-                    return lIcon;
+                    return (Icon)Icon.FromHandle(lIconRequested[0]).Clone();
                 }
                 else
                 {
@@ -118,7 +117,7 @@ namespace Daldevel.Utils
             {
                 // Both handles are destroyed on every path, including the size that was not
                 // requested.
-                foreach (IntPtr[] lIcons in new[] { lIconLarge, lIconSmall })
+                foreach (IntPtr[] lIcons in new[] { lIconRequested, lIconOther })
                 {
                     foreach (IntPtr lPtr in lIcons)
                     {
@@ -149,16 +148,16 @@ namespace Daldevel.Utils
         #region TreeView
 
         /// <summary>
-        /// True only when aNode1 is a strict ancestor of aNode2. A node does not contain itself,
-        /// and a null aNode1 matches no parent.
+        /// True only when aParent is a strict ancestor of aNode. A node does not contain itself,
+        /// and a null aParent matches no parent.
         /// </summary>
-        public static bool TreeViewContainsNode(TreeNode aNode1, TreeNode aNode2)
+        public static bool TreeViewContainsNode(TreeNode aParent, TreeNode aNode)
         {
-            if (aNode2 == null) return false;
-            if (aNode2.Parent == null) return false;
-            if (aNode2.Parent.Equals(aNode1)) return true;
+            if (aNode == null) return false;
+            if (aNode.Parent == null) return false;
+            if (aNode.Parent.Equals(aParent)) return true;
 
-            return TreeViewContainsNode(aNode1, aNode2.Parent);
+            return TreeViewContainsNode(aParent, aNode.Parent);
         }
 
         public static void TreeViewAutoScroll(TreeView aTreeView, DragEventArgs e)

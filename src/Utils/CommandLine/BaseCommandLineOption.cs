@@ -23,9 +23,9 @@ namespace Daldevel.Utils.CommandLine
 		/// </summary>
 		public virtual bool IsSwitch(string aSwitch)
 		{
-			foreach (string aString in this.fSwitchs)
+			foreach (string lSwitch in this.fSwitchs)
 			{
-				if (aString.Equals(aSwitch, StringComparison.InvariantCultureIgnoreCase)) return true;
+				if (lSwitch.Equals(aSwitch, StringComparison.InvariantCultureIgnoreCase)) return true;
 			}
 
 			return false;
