@@ -294,11 +294,11 @@ namespace Daldevel.TcpSpy.Business
             }
             set 
             {
-                int value2;
+                int lArgb;
                 
-                if (int.TryParse(value, out value2))
+                if (int.TryParse(value, out lArgb))
                 {
-                    fDurationTriggerColor = Color.FromArgb(value2);
+                    fDurationTriggerColor = Color.FromArgb(lArgb);
                 }
                 else
                 {
@@ -368,11 +368,11 @@ namespace Daldevel.TcpSpy.Business
             }
             set 
             {
-                int value2;
+                int lArgb;
 
-                if (int.TryParse(value, out value2))
+                if (int.TryParse(value, out lArgb))
                 {
-                    fImageBackColor = Color.FromArgb(value2);
+                    fImageBackColor = Color.FromArgb(lArgb);
                 }
                 else
                 {
@@ -437,11 +437,11 @@ namespace Daldevel.TcpSpy.Business
             }
             set
             {
-                int value2;
+                int lArgb;
 
-                if (int.TryParse(value, out value2))
+                if (int.TryParse(value, out lArgb))
                 {
-                    fReceivedDataTriggerColor = Color.FromArgb(int.Parse(value));
+                    fReceivedDataTriggerColor = Color.FromArgb(lArgb);
                 }
                 else
                 {
@@ -517,11 +517,11 @@ namespace Daldevel.TcpSpy.Business
             }
             set 
             {
-                int value2;
+                int lArgb;
                 
-                if(int.TryParse(value, out value2))
+                if(int.TryParse(value, out lArgb))
                 {
-                    fSentDataTriggerColor = Color.FromArgb(value2);
+                    fSentDataTriggerColor = Color.FromArgb(lArgb);
                 }
                 else
                 {

@@ -412,7 +412,7 @@ namespace Daldevel.TcpSpy.Forms
 
         /// <summary>
         /// Loads the stored options into the controls. Each numeric Value must fall within its
-        /// control's range (XML indent 1 to 16, hex size 1 to 100000, max connection at least 1),
+        /// control's range (XML indent 1 to 16, hex size 1 to 100000, max connection 1 to 100),
         /// or the assignment throws. The stored encoding string must match a list item exactly; an
         /// unmatched one gets index -1 and leaves nothing selected.
         /// </summary>

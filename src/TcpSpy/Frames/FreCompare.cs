@@ -156,15 +156,13 @@ namespace Daldevel.TcpSpy.Frames
 				}
 
 				// session2Info stays null when session 1 has an item that session 2 lacks.
-				StatCompareInfo compareInfo = new StatCompareInfo(session1Info, session2Info);
-				result.Add(compareInfo);
+				result.Add(new StatCompareInfo(session1Info, session2Info));
 			}
 
 			for (int i = 0; i < session2Infos.Count; i++)
 			{
 				// These items exist only in session 2, so the first side is null.
-				StatCompareInfo compareInfo = new StatCompareInfo(null, session2Infos[i]);
-				result.Add(compareInfo);
+				result.Add(new StatCompareInfo(null, session2Infos[i]));
 			}
 
 			return result;

@@ -146,30 +146,30 @@ static class GuiHelper
         }
         if (aIncludeReceivedBytes)
         {
-            var colBytes1 = GuiHelper.CreateDataGridViewTextBoxColumn("colReceived1TextBoxColumn");
-            colBytes1.DataPropertyName = "BytesReceived1";
-            colBytes1.HeaderText = "Bytes in #1";
-            colBytes1.Width = 80;
-            colBytes1.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            columns.Add(colBytes1);
-            var colBytes2 = GuiHelper.CreateDataGridViewTextBoxColumn("colReceived2TextBoxColumn");
-            colBytes2.DataPropertyName = "BytesReceived2";
-            colBytes2.HeaderText = "Bytes in #2";
-            colBytes2.Width = 80;
-            colBytes2.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            columns.Add(colBytes2);
-            var colBytesDiff = GuiHelper.CreateDataGridViewTextBoxColumn("colReceivedDiffTextBoxColumn");
-            colBytesDiff.DataPropertyName = "BytesReceivedDiff";
-            colBytesDiff.HeaderText = "Bytes in (diff)";
-            colBytesDiff.Width = 80;
-            colBytesDiff.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            columns.Add(colBytesDiff);
-            var colBytesDiffPercent = GuiHelper.CreateDataGridViewTextBoxColumn("colReceivedDiffPercentTextBoxColumn");
-            colBytesDiffPercent.DataPropertyName = "BytesReceivedDiffPercent";
-            colBytesDiffPercent.HeaderText = "Bytes in %";
-            colBytesDiffPercent.Width = 80;
-            colBytesDiffPercent.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            columns.Add(colBytesDiffPercent);
+            var colReceived1 = GuiHelper.CreateDataGridViewTextBoxColumn("colReceived1TextBoxColumn");
+            colReceived1.DataPropertyName = "BytesReceived1";
+            colReceived1.HeaderText = "Bytes in #1";
+            colReceived1.Width = 80;
+            colReceived1.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            columns.Add(colReceived1);
+            var colReceived2 = GuiHelper.CreateDataGridViewTextBoxColumn("colReceived2TextBoxColumn");
+            colReceived2.DataPropertyName = "BytesReceived2";
+            colReceived2.HeaderText = "Bytes in #2";
+            colReceived2.Width = 80;
+            colReceived2.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            columns.Add(colReceived2);
+            var colReceivedDiff = GuiHelper.CreateDataGridViewTextBoxColumn("colReceivedDiffTextBoxColumn");
+            colReceivedDiff.DataPropertyName = "BytesReceivedDiff";
+            colReceivedDiff.HeaderText = "Bytes in (diff)";
+            colReceivedDiff.Width = 80;
+            colReceivedDiff.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            columns.Add(colReceivedDiff);
+            var colReceivedDiffPercent = GuiHelper.CreateDataGridViewTextBoxColumn("colReceivedDiffPercentTextBoxColumn");
+            colReceivedDiffPercent.DataPropertyName = "BytesReceivedDiffPercent";
+            colReceivedDiffPercent.HeaderText = "Bytes in %";
+            colReceivedDiffPercent.Width = 80;
+            colReceivedDiffPercent.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            columns.Add(colReceivedDiffPercent);
         }
         if (aIncludeSentBytes)
         {
@@ -294,10 +294,10 @@ static class GuiHelper
         // LoadVisibleColumnsInMenuStrip still lists it and the user can turn it on.
         colTcpDuration.Visible = false;
         // WebMethod
-        var colWebMethodName = GuiHelper.CreateDataGridViewTextBoxColumn("colWebMethod");
-        colWebMethodName.DataPropertyName = "WebMethodName";
-        colWebMethodName.HeaderText = "Web Method";
-        colWebMethodName.Width = 100;
+        var colStatName = GuiHelper.CreateDataGridViewTextBoxColumn("colWebMethod");
+        colStatName.DataPropertyName = "WebMethodName";
+        colStatName.HeaderText = "Web Method";
+        colStatName.Width = 100;
         // WebUrl
         var colWebUrl = GuiHelper.CreateDataGridViewTextBoxColumn("colWebUrl");
         colWebUrl.DataPropertyName = "WebUrl";
@@ -342,7 +342,7 @@ static class GuiHelper
             colStartTime,
             colDuration,
             colTcpDuration,
-            colWebMethodName,
+            colStatName,
             colWebUrl,
             colContentType,
             colFlagged,
@@ -430,12 +430,10 @@ static class GuiHelper
         colCallCount.HeaderText = "Calls";
         colCallCount.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
         colCallCount.Width = 80;
-        var colWebMethodName = GuiHelper.CreateDataGridViewTextBoxColumn("colwebMethodNameDataGridViewTextBoxColumn");
-        // The DataPropertyName is StatName even though the variable is named for web methods. The
-        // column binds to whatever the StatName property holds.
-        colWebMethodName.DataPropertyName = "StatName";
-        colWebMethodName.HeaderText = "Name";
-        colWebMethodName.Width = 150;
+        var colStatName = GuiHelper.CreateDataGridViewTextBoxColumn("colwebMethodNameDataGridViewTextBoxColumn");
+        colStatName.DataPropertyName = "StatName";
+        colStatName.HeaderText = "Name";
+        colStatName.Width = 150;
         var coltotalDuration = GuiHelper.CreateDataGridViewTextBoxColumn("coltotalDurationDataGridViewTextBoxColumn");
         coltotalDuration.DataPropertyName = "TotalDuration";
         coltotalDuration.HeaderText = "Duration - total";
@@ -452,7 +450,7 @@ static class GuiHelper
         // out and duration.
         aDataGridColumnInfos.LoadToGrid(aDataGridView, new DataGridViewColumn[]
         {
-            colWebMethodName,
+            colStatName,
             colCallCount,
             coltotalBytesReceived,
             colTotalBytesSent,
