@@ -89,8 +89,8 @@ namespace Daldevel.TcpSpy.Business
 				return;
 			}
 
-			// The result is cached until Analysed is reset, which happens when a request gets new
-			// data.
+			// The result is cached until Analysed is reset: a request's own when it gets new data,
+			// a connection's when one of its requests is removed.
 			if (this.Analysed) {
 				return;
 			}

@@ -7,7 +7,7 @@ using Daldevel.TcpSpy.Helpers;
 namespace Daldevel.TcpSpy.Business
 {
     /// <summary>
-    /// Parsed view of one HTTP header block. Assigning Value resets the parsed fields and reparses
+    /// Parsed view of one HTTP header block. Assigning Value resets the parsed fields but Url and WebMethodName, and reparses
     /// at once. The other setters only overwrite a single field.
     /// </summary>
     public class HttpHeader
@@ -113,7 +113,7 @@ namespace Daldevel.TcpSpy.Business
             }
             else
             {
-                // Any other first line leaves every field at its reset value.
+                // Any other first line leaves the fields reset above at their reset values.
                 return;
             }
             fHeaderLength = Core.Options.CurrentEncoding.GetByteCount(fValue);

@@ -130,16 +130,16 @@ namespace Daldevel.TcpSpy.Helpers
 				{
 					int cBufferByteCount = 4096;
 					byte[] aBuffer = new byte[cBufferByteCount];
-					StringBuilder aMemoryStreamDecompress = new StringBuilder();
+					StringBuilder aDecompressedText = new StringBuilder();
 
 					while (true)
 					{
 						cBufferByteCount = aDeflateStream.Read(aBuffer, 0, aBuffer.Length);
 						if (cBufferByteCount <= 0) break;
-						aMemoryStreamDecompress.Append(aEncoding.GetString(aBuffer, 0, cBufferByteCount));
+						aDecompressedText.Append(aEncoding.GetString(aBuffer, 0, cBufferByteCount));
 					}
 
-					return aMemoryStreamDecompress.ToString();
+					return aDecompressedText.ToString();
 				}
 			}
 		}
@@ -505,16 +505,16 @@ namespace Daldevel.TcpSpy.Helpers
 				{
 					int cBufferByteCount = 4096;
 					byte[] aBuffer = new byte[cBufferByteCount];
-					StringBuilder aMemoryStreamDecompress = new StringBuilder();
+					StringBuilder aDecompressedText = new StringBuilder();
 
 					while (true)
 					{
 						cBufferByteCount = aGZipStream.Read(aBuffer, 0, aBuffer.Length);
 						if (cBufferByteCount <= 0) break;
-						aMemoryStreamDecompress.Append(aEncoding.GetString(aBuffer, 0, cBufferByteCount));
+						aDecompressedText.Append(aEncoding.GetString(aBuffer, 0, cBufferByteCount));
 					}
 
-					return aMemoryStreamDecompress.ToString();
+					return aDecompressedText.ToString();
 				}
 			}
 		}
@@ -545,26 +545,26 @@ namespace Daldevel.TcpSpy.Helpers
 
 			IPEndPoint aEndPoint = new IPEndPoint(aAddress, Options.DestinationPort);
 
-			using (Socket aGuestSocket = new Socket(aEndPoint.Address.AddressFamily, SocketType.Stream, ProtocolType.Tcp))
+			using (Socket aSocket = new Socket(aEndPoint.Address.AddressFamily, SocketType.Stream, ProtocolType.Tcp))
 			{
-				aGuestSocket.Connect(aEndPoint);
+				aSocket.Connect(aEndPoint);
 
 				try
 				{
 					byte[] aData = Options.CurrentEncoding.GetBytes(aRequest);
 					byte[] aBuffer = new byte[1024];
 
-					aGuestSocket.Send(aData, aData.Length, SocketFlags.None);
+					aSocket.Send(aData, aData.Length, SocketFlags.None);
 					// The answer is read until the server closes: say no more requests follow, or a
 					// keep-alive server holds the connection (and the UI thread) open.
-					aGuestSocket.Shutdown(SocketShutdown.Send);
+					aSocket.Shutdown(SocketShutdown.Send);
 
 					StringBuilder aBuilder = new StringBuilder();
 
 					int cCount;
 					do
 					{
-						cCount = aGuestSocket.Receive(aBuffer, aBuffer.Length, SocketFlags.None);
+						cCount = aSocket.Receive(aBuffer, aBuffer.Length, SocketFlags.None);
 						aBuilder.Append(Options.CurrentEncoding.GetString(aBuffer, 0, cCount));
 					}
 					while (cCount > 0);
@@ -573,7 +573,7 @@ namespace Daldevel.TcpSpy.Helpers
 				}
 				finally
 				{
-					aGuestSocket.Close();
+					aSocket.Close();
 				}
 			}
 		}

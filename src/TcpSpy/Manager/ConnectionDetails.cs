@@ -26,18 +26,18 @@ namespace Daldevel.TcpSpy.Manager
         private byte[] fSendBuffer;
         private Socket fSendSocket;
         private Boolean fSendSocketReady;
-        private byte[] fOutBuffer;
+        private byte[] fReceptionBuffer;
         private Socket fReceptionSocket;
         private Timer fTimer;
-        private Guid fSessionID;
+        private Guid fConnectionID;
         private DateTime fStartTime;
 
         /// <summary>
-        /// Each instance gets a fresh SessionID, which the setter can replace.
+        /// Each instance gets a fresh ConnectionID, which the setter can replace.
         /// </summary>
         public ConnectionDetails()
         {
-            fSessionID = Guid.NewGuid();
+            fConnectionID = Guid.NewGuid();
         }
 
         /// <summary>
@@ -91,9 +91,9 @@ namespace Daldevel.TcpSpy.Manager
                     }
                 }
             }
-            catch (Exception E)
+            catch (Exception e)
             {
-                ConnectionManager.OnError(E);
+                ConnectionManager.OnError(e);
             }
 
             fDisposed = true;
@@ -139,15 +139,15 @@ namespace Daldevel.TcpSpy.Manager
 
                 this.fSendSocketReady = true;
             }
-            catch (SocketException E)
+            catch (SocketException e)
             {
                 // Aborted and reset connections are not logged. A refused connection gets a short
                 // message, and other errors log their native code. Every socket error leaves the
                 // socket not ready.
-                if (E.NativeErrorCode != (Int32)SocketError.ConnectionAborted &&
-                    E.NativeErrorCode != (Int32)SocketError.ConnectionReset)
+                if (e.NativeErrorCode != (Int32)SocketError.ConnectionAborted &&
+                    e.NativeErrorCode != (Int32)SocketError.ConnectionReset)
                 {
-                    if (E.NativeErrorCode == (Int32)SocketError.ConnectionRefused)
+                    if (e.NativeErrorCode == (Int32)SocketError.ConnectionRefused)
                     {
                         ConnectionManager.OnLogMessage(String.Format("Error: Could not connect to [{0}:{1}]", aDestIPAddr,
                                                                      aDestIPPort));
@@ -155,15 +155,15 @@ namespace Daldevel.TcpSpy.Manager
                     else
                     {
                         ConnectionManager.OnLogMessage(String.Format("Error: Socket Exception in OpenInternalConnection; #[{0}] Message: {1}",
-                                                                     E.NativeErrorCode, E.Message));
+                                                                     e.NativeErrorCode, e.Message));
                     }
                 }
 
                 this.fSendSocketReady = false;
             }
-            catch (Exception E)
+            catch (Exception e)
             {
-                ConnectionManager.OnError(E);
+                ConnectionManager.OnError(e);
                 this.fSendSocketReady = false;
             }
 
@@ -251,8 +251,8 @@ namespace Daldevel.TcpSpy.Manager
 
         public Byte[] ReceptionBuffer
         {
-            get { return this.fOutBuffer; }
-            set { this.fOutBuffer = value; }
+            get { return this.fReceptionBuffer; }
+            set { this.fReceptionBuffer = value; }
         }
 
         public Socket ReceptionSocket
@@ -296,10 +296,10 @@ namespace Daldevel.TcpSpy.Manager
             get { return this.fSendSocketReady; }
         }
 
-        public Guid SessionID
+        public Guid ConnectionID
         {
-            get { return this.fSessionID; }
-            set { this.fSessionID = value; }
+            get { return this.fConnectionID; }
+            set { this.fConnectionID = value; }
         }
 
         public DateTime StartTime

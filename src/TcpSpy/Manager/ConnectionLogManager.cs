@@ -55,9 +55,9 @@ namespace Daldevel.TcpSpy.Manager
             foreach (RequestConnectionView lRequest in aConnectionView.Requests)
 			{
 				lStringBuilder.Append(	string.Format("       [Request #{0}]", lRequestIndex)				);
-				lStringBuilder.Append(lRequest.WebUrl.ToString().PadLeft(30));
+				lStringBuilder.Append(lRequest.WebUrl.PadLeft(30));
 				lStringBuilder.Append("|");
-				lStringBuilder.Append(lRequest.WebContentType.ToString().PadLeft(10));
+				lStringBuilder.Append(lRequest.WebContentType.PadLeft(10));
 				lStringBuilder.Append("|");
 				lStringBuilder.Append(lRequest.BytesReceived.ToString().PadLeft(20));
 				lStringBuilder.Append("bytes in|");
@@ -65,7 +65,7 @@ namespace Daldevel.TcpSpy.Manager
 				lStringBuilder.Append("bytes out|");
 				lStringBuilder.Append(lRequest.Duration.ToString().PadLeft(10));
 				lStringBuilder.Append("ms|");
-				lStringBuilder.Append(lRequest.WebMethodName.ToString().PadLeft(30));
+				lStringBuilder.Append(lRequest.WebMethodName.PadLeft(30));
 				lStringBuilder.Append("|");
 				lStringBuilder.Append("\r\n");
 				

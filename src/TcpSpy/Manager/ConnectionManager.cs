@@ -62,16 +62,16 @@ namespace Daldevel.TcpSpy.Manager
             }
             catch (SocketException ex)
             {
-                // 10053 and 10054 are dropped without any message. 10061 is logged, 10048 goes to
-                // UnableToConnect so a busy port reaches its own handler, and any other code goes
-                // to OnError. fReady is false on every failure path.
-                if (ex.NativeErrorCode != 10053 && ex.NativeErrorCode != 10054)
+                // Aborted and reset connections are dropped without any message. A refused one is
+                // logged, an address in use goes to UnableToConnect so a busy port reaches its own
+                // handler, and any other code goes to OnError. fReady is false on every failure path.
+                if (ex.NativeErrorCode != (Int32)SocketError.ConnectionAborted && ex.NativeErrorCode != (Int32)SocketError.ConnectionReset)
                 {
-                    if (ex.NativeErrorCode == 10061)
+                    if (ex.NativeErrorCode == (Int32)SocketError.ConnectionRefused)
                     {
                         OnLogMessage(string.Format("Unable to bound port {0} of IP Address", fSourcePort));
                     }
-                    else if (ex.NativeErrorCode == 10048)
+                    else if (ex.NativeErrorCode == (Int32)SocketError.AddressAlreadyInUse)
                     {
                         OnUnableToConnect(string.Format("Unable to start, an other program is using the port {0}", fSourcePort));
                     }
@@ -116,7 +116,7 @@ namespace Daldevel.TcpSpy.Manager
                             new ConnectionStatusEventArgs
                                 (
                                         aConnectionDetails.ToString(),
-                                        aConnectionDetails.SessionID,
+                                        aConnectionDetails.ConnectionID,
                                         aConnectionDetails.BytesReceived,
                                         aConnectionDetails.BytesSent,
                                         aConnectionDetails.StartTime,

@@ -48,7 +48,7 @@ namespace Daldevel.TcpSpy.Manager
         private static String ReplaceEx(String original, String pattern, String replacement)
         {
             int lCount = 0, thisStart = 0;
-            int position0;
+            int position;
 
             String upperString = original.ToUpper();
             String upperPattern = pattern.ToUpper();
@@ -58,9 +58,9 @@ namespace Daldevel.TcpSpy.Manager
             // A shorter replacement only shrinks, so the buffer stays at the original length.
             int inc = (original.Length / pattern.Length) * (replacement.Length - pattern.Length);
             char[] chars = new char[original.Length + Math.Max(0, inc)];
-            while ((position0 = upperString.IndexOf(upperPattern, thisStart)) != -1)
+            while ((position = upperString.IndexOf(upperPattern, thisStart)) != -1)
             {
-                for (int i = thisStart; i < position0; ++i)
+                for (int i = thisStart; i < position; ++i)
                 {
                     chars[lCount++] = original[i];
                 }
@@ -68,7 +68,7 @@ namespace Daldevel.TcpSpy.Manager
                 {
                     chars[lCount++] = replacement[i];
                 }
-                thisStart = position0 + pattern.Length;
+                thisStart = position + pattern.Length;
             }
 
             if (thisStart == 0)
@@ -99,12 +99,12 @@ namespace Daldevel.TcpSpy.Manager
                 lConnectionDetails.ReceptionSocket = lParentSocket.EndAccept(aAsyncResult);
                 // Each direction gets its own receive buffer. Both buffers are reused for every
                 // read.
-                lConnectionDetails.ReceptionBuffer = new Byte[81960];
-                lConnectionDetails.SendBuffer = new Byte[81960];
+                lConnectionDetails.ReceptionBuffer = new Byte[ConnectionManager.BUFFER_SIZE];
+                lConnectionDetails.SendBuffer = new Byte[ConnectionManager.BUFFER_SIZE];
                 lConnectionDetails.StartTime = DateTime.Now;
 
                 ConnectionManager.OnConnectionOpened(new ConnectionStatusEventArgs(lConnectionDetails.ConnectionSendAddress.ToString(),
-                    lConnectionDetails.SessionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent,
+                    lConnectionDetails.ConnectionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent,
                     lConnectionDetails.StartTime, lConnectionDetails.EndTime, 0));
 
                 if (lConnectionDetails.OpenInternalConnection(fDestinationIP, fDestinationPort))
@@ -124,7 +124,7 @@ namespace Daldevel.TcpSpy.Manager
                 ConnectionManager.CloseConnection(lConnectionDetails);
                 // These two native codes close the connection silently. Every other socket error
                 // is also reported.
-                if (e.NativeErrorCode != 10053 && e.NativeErrorCode != 10054)
+                if (e.NativeErrorCode != (Int32)SocketError.ConnectionAborted && e.NativeErrorCode != (Int32)SocketError.ConnectionReset)
                 {
                     ConnectionManager.OnError(e);
                 }
@@ -203,23 +203,23 @@ namespace Daldevel.TcpSpy.Manager
                     // rewritten bytes are both reported and forwarded.
                     if (HostInpersonate && lBytesRead < 1024)
                     {
-                        string lTempStr = Encoding.UTF8.GetString(lData);
-                        if (lTempStr.StartsWith("Get", StringComparison.InvariantCultureIgnoreCase) ||
-                            lTempStr.StartsWith("Post", StringComparison.InvariantCultureIgnoreCase) ||
-                            lTempStr.IndexOf(HostInpersonateSource, StringComparison.InvariantCultureIgnoreCase) > -1)
+                        string lText = Encoding.UTF8.GetString(lData);
+                        if (lText.StartsWith("Get", StringComparison.InvariantCultureIgnoreCase) ||
+                            lText.StartsWith("Post", StringComparison.InvariantCultureIgnoreCase) ||
+                            lText.IndexOf(HostInpersonateSource, StringComparison.InvariantCultureIgnoreCase) > -1)
                         {
-                            lTempStr = ReplaceEx(lTempStr, HostInpersonateSource, HostInpersonateDestination);
+                            lText = ReplaceEx(lText, HostInpersonateSource, HostInpersonateDestination);
                             if (DisableHttpCache)
                             {
-                                lTempStr = RemoveHttpCache(lTempStr);
+                                lText = RemoveHttpCache(lText);
                             }
-                            lData = Encoding.UTF8.GetBytes(lTempStr);
+                            lData = Encoding.UTF8.GetBytes(lText);
                         }
                     }
 
                     Exception lLastException = null;
                     ConnectionManager.OnConnectionStatusChanged(new ReceivedDataEventArgs(lConnectionDetails.ConnectionSendAddress.ToString(), 
-                            lConnectionDetails.SessionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent, lData));
+                            lConnectionDetails.ConnectionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent, lData));
     
                     try
                     {
@@ -255,7 +255,7 @@ namespace Daldevel.TcpSpy.Manager
             catch (SocketException e)
             {
                 lNeedToCloseConnection = true;
-                if (e.NativeErrorCode != 10053 && e.NativeErrorCode != 10054)
+                if (e.NativeErrorCode != (Int32)SocketError.ConnectionAborted && e.NativeErrorCode != (Int32)SocketError.ConnectionReset)
                 {
                     ConnectionManager.OnError(e);
                 }
@@ -319,7 +319,7 @@ namespace Daldevel.TcpSpy.Manager
                     Array.Copy(lConnectionDetails.SendBuffer, lData, lBytesRead);
 
                     ConnectionManager.OnConnectionStatusChanged(new SentDataEventArgs(lConnectionDetails.ConnectionSendAddress.ToString(), 
-                        lConnectionDetails.SessionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent, lData));
+                        lConnectionDetails.ConnectionID, lConnectionDetails.BytesReceived, lConnectionDetails.BytesSent, lData));
 
                     Exception lLastException = null;
                     // Sent before the next read is posted, so the server's close, read next, cannot
@@ -352,7 +352,7 @@ namespace Daldevel.TcpSpy.Manager
             catch (SocketException e)
             {
                 ConnectionManager.CloseConnection(lConnectionDetails);
-                if (e.NativeErrorCode != 10053 && e.NativeErrorCode != 10054)
+                if (e.NativeErrorCode != (Int32)SocketError.ConnectionAborted && e.NativeErrorCode != (Int32)SocketError.ConnectionReset)
                 {
                     ConnectionManager.OnError(e);
                 }

@@ -9,7 +9,7 @@ namespace Daldevel.TcpSpy.Manager
     public class ConnectionStatusEventArgs : EventArgs
     {
         private string fSource;
-        private Guid fSessionID;
+        private Guid fConnectionID;
         private Guid fRequestID;
         private long fByteReceived;
         private long fByteSent;
@@ -17,10 +17,10 @@ namespace Daldevel.TcpSpy.Manager
         private DateTime fEndTime;
         private long fDuration;
 
-        public ConnectionStatusEventArgs(string aSource, Guid aSessionID, Guid aRequestID, long aByteReceived, long aByteSent, DateTime aStartTime, DateTime aEndTime, long aDuration)
+        public ConnectionStatusEventArgs(string aSource, Guid aConnectionID, Guid aRequestID, long aByteReceived, long aByteSent, DateTime aStartTime, DateTime aEndTime, long aDuration)
         {
             fSource = aSource;
-            fSessionID = aSessionID;
+            fConnectionID = aConnectionID;
             fByteReceived = aByteReceived;
             fByteSent = aByteSent;        
             fStartTime = aStartTime;
@@ -31,10 +31,10 @@ namespace Daldevel.TcpSpy.Manager
         /// <summary>
         /// RequestID stays Guid.Empty here.
         /// </summary>
-        public ConnectionStatusEventArgs(string aSource, Guid aSessionID, long aByteReceived, long aByteSent, DateTime aStartTime, DateTime aEndTime, long aDuration)
+        public ConnectionStatusEventArgs(string aSource, Guid aConnectionID, long aByteReceived, long aByteSent, DateTime aStartTime, DateTime aEndTime, long aDuration)
         {
             fSource = aSource;
-            fSessionID = aSessionID;
+            fConnectionID = aConnectionID;
             fByteReceived = aByteReceived;
             fByteSent = aByteSent;
             fStartTime = aStartTime;
@@ -44,10 +44,10 @@ namespace Daldevel.TcpSpy.Manager
         /// <summary>
         /// StartTime and EndTime stay DateTime.MinValue and Duration stays 0 here.
         /// </summary>
-        public ConnectionStatusEventArgs(string aSource, Guid aSessionID, long aByteReceived, long aByteSent)
+        public ConnectionStatusEventArgs(string aSource, Guid aConnectionID, long aByteReceived, long aByteSent)
         {
             fSource = aSource;
-            fSessionID = aSessionID;
+            fConnectionID = aConnectionID;
             fByteReceived = aByteReceived;
             fByteSent = aByteSent;
         }
@@ -61,11 +61,11 @@ namespace Daldevel.TcpSpy.Manager
             get { return fByteSent; }
         }
         /// <summary>
-        /// Returns the session ID passed to the constructor.
+        /// Returns the connection ID passed to the constructor.
         /// </summary>
         public Guid ConnectionID
         {
-            get { return fSessionID; }
+            get { return fConnectionID; }
         }
         public long Duration
         {

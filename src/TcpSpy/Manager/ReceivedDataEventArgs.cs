@@ -9,8 +9,8 @@ namespace Daldevel.TcpSpy.Manager
     {
         private byte[] fData;
 
-        public ReceivedDataEventArgs(string aSource, Guid aSessionID, long aByteReceived, long aByteSent, byte[] aData)
-            : base(aSource, aSessionID, aByteReceived, aByteSent)
+        public ReceivedDataEventArgs(string aSource, Guid aConnectionID, long aByteReceived, long aByteSent, byte[] aData)
+            : base(aSource, aConnectionID, aByteReceived, aByteSent)
         {
             fData = aData;
         }
