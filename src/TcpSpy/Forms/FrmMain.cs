@@ -1710,12 +1710,12 @@ namespace Daldevel.TcpSpy.Forms
                 // already Closed was logged before, so it is neither logged nor checked against
                 // triggers again. When the connection log is disabled, this stays false and
                 // triggers still run.
-                Boolean assertLogIt = false;
+                Boolean alreadyClosed = false;
                 if (ConnectionLogManager.Enabled)
                 {
                     ConnectionView connectionView = Manager.Core.MonitoringSession.FindConnectionView(e.ConnectionID);
                     if (connectionView != null)
-                        assertLogIt = connectionView.Status == ConnectionStatus.Closed;
+                        alreadyClosed = connectionView.Status == ConnectionStatus.Closed;
                 }
 
                 ConnectionView cv = Manager.Core.MonitoringSession.ConnectionClosed(e);
@@ -1724,7 +1724,7 @@ namespace Daldevel.TcpSpy.Forms
                 if (cv == null)
                     return;
 
-                if (!assertLogIt)
+                if (!alreadyClosed)
                 {
                     ConnectionLogManager.LogConnectionClosed(cv);
 
@@ -1818,7 +1818,7 @@ namespace Daldevel.TcpSpy.Forms
 
             SetControlStates();
 
-            // Refreshes the memory label right away and restarts the timer if it is enabled.
+            // Refreshes the memory label right away and restarts the timer while ShowMemUsage is set.
             timerMemUsage_Tick(null, EventArgs.Empty);
         }
 

@@ -15,12 +15,13 @@ namespace Daldevel.TcpSpy.Frames
     /// <summary>
     /// User control that lists a session's connections or requests in a grid and shows the current
     /// row in a set of inspector tabs. The grid's mode (active connections, all connections,
-    /// detailed requests) is stored only as which session list bsConnectionViews is bound to.
+    /// detailed requests) is read from the session list bsConnectionViews is bound to, or from the
+    /// options when there is no session.
     /// </summary>
     public class FreInspectors : FreBase
     {
         // Fields
-        private int fBeginUpdate = 0;
+        private int fUpdateCount = 0;
         /// <summary>
         /// Changing this through the CurrentSession property rebinds the grid. Assigning the field
         /// directly does not.
@@ -226,8 +227,8 @@ namespace Daldevel.TcpSpy.Frames
             if (CurrentConnectionView != null && !(lConnectionView is MarkerConnectionView))
             {
                 lConnectionView.Flagged = !lConnectionView.Flagged;
-                // Not forced. Outside Auto mode the flag change only shows on the next
-                // timer refresh.
+                // Not forced. Outside Auto mode the refresh is left pending, and the flag shows at
+                // the next forced refresh or, in Count mode, through the row's change event.
                 RefreshGrid();
             }
         }
@@ -437,12 +438,12 @@ namespace Daldevel.TcpSpy.Frames
         {
             // Nesting depth. Calls must be balanced, because tab visibility is recomputed only
             // when the outermost EndUpdate brings the count back to 0.
-            fBeginUpdate++;
+            fUpdateCount++;
         }
         public void EndUpdate()
         {
-            fBeginUpdate--;
-            if (fBeginUpdate == 0)
+            fUpdateCount--;
+            if (fUpdateCount == 0)
             {
                 SetVisibleTabPages();
             }

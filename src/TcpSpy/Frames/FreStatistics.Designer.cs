@@ -537,7 +537,7 @@ namespace Daldevel.TcpSpy.Frames
 			this.mnuIncludeInStatistics.Name = "mnuIncludeInStatistics";
 			this.mnuIncludeInStatistics.Size = new System.Drawing.Size(192, 22);
 			this.mnuIncludeInStatistics.Text = @"Include in statistics";
-			this.mnuIncludeInStatistics.Click += new System.EventHandler(this.mnuIncludeInStatisticsToolStripMenuItem_Click);
+			this.mnuIncludeInStatistics.Click += new System.EventHandler(this.mnuIncludeInStatistics_Click);
 			// 
 			// toolStripSeparator3
 			// 

@@ -174,15 +174,11 @@ namespace Daldevel.TcpSpy.Frames
 
 			if (cbChartGroup.SelectedIndex == 0)
 			{
-				long i = x.TotalDuration;
-
-				return i.CompareTo(y.TotalDuration);
+				return x.TotalDuration.CompareTo(y.TotalDuration);
 			}
 			else if (cbChartGroup.SelectedIndex == 1)
 			{
-				long i = x.TotalBytesReceived;
-
-				return i.CompareTo(y.TotalBytesReceived);
+				return x.TotalBytesReceived.CompareTo(y.TotalBytesReceived);
 			}
 			else if (cbChartGroup.SelectedIndex == 2)
 			{
@@ -383,7 +379,7 @@ namespace Daldevel.TcpSpy.Frames
 			cv.Flagged = !cv.Flagged;
 		}
 
-		private void mnuIncludeInStatisticsToolStripMenuItem_Click(object sender, EventArgs e)
+		private void mnuIncludeInStatistics_Click(object sender, EventArgs e)
 		{
 			CurrentSession.IncludeConnectionView(CurrentConnectionView);
 		}
