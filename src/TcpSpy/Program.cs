@@ -62,16 +62,16 @@ namespace Daldevel.TcpSpy
             Application.Run(Core.FrmMain);
         }
 
-        static void OnThreadException(object sender, ThreadExceptionEventArgs t)
+        static void OnThreadException(object sender, ThreadExceptionEventArgs e)
         {
             try
             {
                 // This DataGridView reentrancy error is ignored. It is matched on its exact
                 // English message text.
-                if (t.Exception is InvalidOperationException && t.Exception.Message.Contains("Operation is not valid because it results in a reentrant call to the SetCurrentCellAddressCore function."))
+                if (e.Exception is InvalidOperationException && e.Exception.Message.Contains("Operation is not valid because it results in a reentrant call to the SetCurrentCellAddressCore function."))
                     return;
 
-                FrmErrorDialog.ShowErrorDialog(t.Exception, FrmErrorDialog.DefaultText, FrmErrorDialog.DefaultTitle);
+                FrmErrorDialog.ShowErrorDialog(e.Exception, FrmErrorDialog.DefaultText, FrmErrorDialog.DefaultTitle);
             }
             catch (Exception exc)
             {

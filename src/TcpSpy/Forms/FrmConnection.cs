@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Windows.Forms;
 
 using Daldevel.TcpSpy.Business;
@@ -9,7 +10,8 @@ namespace Daldevel.TcpSpy.Forms
 {
     /// <summary>
     /// The connection profile: a TCP server relayed from a local port, or a web site browsed
-    /// through the relay. OK stores it in Core.Options; FrmMain then restarts the relay.
+    /// through the relay. OK stores it in Core.Options; FrmMain then stops the relay and starts it
+    /// again when Start immediately is set.
     /// </summary>
     public class FrmConnection : FrmBase
     {
@@ -293,7 +295,7 @@ namespace Daldevel.TcpSpy.Forms
 
         private static bool TryGetPort(string aText, out int aPort)
         {
-            return int.TryParse(aText.Trim(), out aPort) && aPort >= 1 && aPort <= 65535;
+            return int.TryParse(aText.Trim(), out aPort) && aPort >= 1 && aPort <= IPEndPoint.MaxPort;
         }
 
         /// <summary>

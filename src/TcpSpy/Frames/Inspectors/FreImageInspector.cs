@@ -144,9 +144,8 @@ namespace Daldevel.TcpSpy.Frames.Inspectors
                 // The stream is left open because a Bitmap needs its source stream for as long as
                 // the image lives.
                 var lMemoryStream = new MemoryStream(aConnectionView.Sent);
-                var lBitMap = new Bitmap(lMemoryStream);
 
-                pictureBox.Image = lBitMap;
+                pictureBox.Image = new Bitmap(lMemoryStream);
                 lblImage.Visible = false;
             }
             catch
