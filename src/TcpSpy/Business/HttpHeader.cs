@@ -7,8 +7,8 @@ using Daldevel.TcpSpy.Helpers;
 namespace Daldevel.TcpSpy.Business
 {
     /// <summary>
-    /// Parsed view of one HTTP header block. Assigning Value resets the parsed fields but Url and WebMethodName, and reparses
-    /// at once. The other setters only overwrite a single field.
+    /// Parsed view of one HTTP header block. Assigning Value resets the parsed fields but Url and
+    /// WebMethodName, and reparses at once. The other setters only overwrite a single field.
     /// </summary>
     public class HttpHeader
     {

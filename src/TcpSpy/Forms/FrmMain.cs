@@ -1818,7 +1818,8 @@ namespace Daldevel.TcpSpy.Forms
 
             SetControlStates();
 
-            // Refreshes the memory label right away and restarts the timer while ShowMemUsage is set.
+            // Refreshes the memory label right away and restarts the timer while ShowMemUsage is
+            // set.
             timerMemUsage_Tick(null, EventArgs.Empty);
         }
 

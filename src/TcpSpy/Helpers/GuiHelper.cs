@@ -294,10 +294,10 @@ static class GuiHelper
         // LoadVisibleColumnsInMenuStrip still lists it and the user can turn it on.
         colTcpDuration.Visible = false;
         // WebMethod
-        var colStatName = GuiHelper.CreateDataGridViewTextBoxColumn("colWebMethod");
-        colStatName.DataPropertyName = "WebMethodName";
-        colStatName.HeaderText = "Web Method";
-        colStatName.Width = 100;
+        var colWebMethodName = GuiHelper.CreateDataGridViewTextBoxColumn("colWebMethod");
+        colWebMethodName.DataPropertyName = "WebMethodName";
+        colWebMethodName.HeaderText = "Web Method";
+        colWebMethodName.Width = 100;
         // WebUrl
         var colWebUrl = GuiHelper.CreateDataGridViewTextBoxColumn("colWebUrl");
         colWebUrl.DataPropertyName = "WebUrl";
@@ -342,7 +342,7 @@ static class GuiHelper
             colStartTime,
             colDuration,
             colTcpDuration,
-            colStatName,
+            colWebMethodName,
             colWebUrl,
             colContentType,
             colFlagged,

@@ -64,7 +64,8 @@ namespace Daldevel.TcpSpy.Manager
             {
                 // Aborted and reset connections are dropped without any message. A refused one is
                 // logged, an address in use goes to UnableToConnect so a busy port reaches its own
-                // handler, and any other code goes to OnError. fReady is false on every failure path.
+                // handler, and any other code goes to OnError. fReady is false on every failure
+                // path.
                 if (ex.NativeErrorCode != (Int32)SocketError.ConnectionAborted && ex.NativeErrorCode != (Int32)SocketError.ConnectionReset)
                 {
                     if (ex.NativeErrorCode == (Int32)SocketError.ConnectionRefused)
